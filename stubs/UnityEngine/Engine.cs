@@ -264,6 +264,7 @@ namespace UnityEngine
 		public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
 		public static float Clamp01(float value) => Clamp(value, 0.0f, 1.0f);
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
+		public static float Abs(float f) => Math.Abs(f);
 		public static float Max(float a, float b) => Math.Max(a, b);
 		public static int Max(int a, int b) => Math.Max(a, b);
 		public static float Floor(float f) => (float)Math.Floor(f);
