@@ -417,7 +417,7 @@ public class GameQuizControl : MonoBehaviour
 		mIsGymkhanaGame = (Singleton<PlayerManager>.GetInstance().GetCurrentGameName().StartsWith("Gymkhana"));
 		
 		// With 4 levels, for example, a rank of 7 gives level 3 and a rank of -1 gives level 0.
-		int quizLevelInt = Mathf.Clamp(Singleton<ScoreManager>.GetInstance().GetLocalRank(), 0, ConfigurationManager.GetNumberOfQuizLevels() - 1); // local rank stays in [0, numberOfLevels -1]
+		int quizLevelInt = Mathf.Clamp(Singleton<ScoreManager>.GetInstance().GetLocalRank(), 0, (int)ConfigurationManager.GetNumberOfQuizLevels() - 1); // local rank stays in [0, numberOfLevels -1]
 		mQuizLevelForNormalMode = (QuestionGroupManager.QuizLevel)quizLevelInt;
 
 		Singleton<PlayerManager>.GetInstance().ClearPlayers();

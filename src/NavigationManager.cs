@@ -33,6 +33,18 @@ public class NavigationManager : SingletonMonoBehaviour<NavigationManager> {
 		mSelectableNamesForChoiceButtons[choiceButtonName] = selectableName;
 	}
 
+	public bool IsEnabled() {
+		return enabled;
+	}
+
+	/// <summary>
+	/// The text typed so far in the selected input field, so that a screen can show a password that
+	/// is entered with the joystick.
+	/// </summary>
+	public string GetLastPasswordInput() {
+		return mSelected != null && mSelected.GetComponent<InputField>() != null ? mSelected.GetComponent<InputField>().text : string.Empty;
+	}
+
 	public void CancelCurrentStatus() {
 		mStartSelectableName = string.Empty;
 		mSelected = null;

@@ -82,29 +82,29 @@ public class QuestionManager : Singleton<QuestionManager>
         mQuestionIndexes = new List<int>(MAXIMUM_QUESTION_NUMBER);
 
 
-        // The outer list gets one inner list per value below DIFFICULTY_LEVEL_TOTAL_COUNT; that
+        // The outer list gets one inner list per value below DIFFICULTY_LEVELS; that
         // count is what makes the range checks in QuestionPrecalculations work.
-        mQuestionIndexesForDifficultyLevels = new List<List<int>>((int)Question.DifficultyLevel.DIFFICULTY_LEVEL_TOTAL_COUNT);
-        for (int i = 0; i < (int)Question.DifficultyLevel.DIFFICULTY_LEVEL_TOTAL_COUNT; i++)
+        mQuestionIndexesForDifficultyLevels = new List<List<int>>((int)Question.DifficultyLevel.DIFFICULTY_LEVELS);
+        for (int i = 0; i < (int)Question.DifficultyLevel.DIFFICULTY_LEVELS; i++)
         {
             mQuestionIndexesForDifficultyLevels.Add(new List<int>(MAXIMUM_QUESTION_NUMBER));
         }
 
-        // One inner list per value below SUBJECT_TOTAL_COUNT, in enum order, so a subject's int
+        // One inner list per value below SUBJECTS, in enum order, so a subject's int
         // value is its slot here.
-        mQuestionIndexesForSubjects = new List<List<int>>((int)Question.Subject.SUBJECT_TOTAL_COUNT);
-        for (int i = 0; i < (int)Question.Subject.SUBJECT_TOTAL_COUNT; i++)
+        mQuestionIndexesForSubjects = new List<List<int>>((int)Question.Subject.SUBJECTS);
+        for (int i = 0; i < (int)Question.Subject.SUBJECTS; i++)
         {
             mQuestionIndexesForSubjects.Add(new List<int>(MAXIMUM_QUESTION_NUMBER));
         }
 
         // The nested loops pre-create every difficulty/subject pair, so AddQuestions can index
         // [difficulty][subject] directly for any in-range pair without a null check.
-        mQuestionIndexesForSubjectsAndDifficulties = new List<List<List<int>>>((int)Question.DifficultyLevel.DIFFICULTY_LEVEL_TOTAL_COUNT);
-        for (int i = 0; i < (int)Question.DifficultyLevel.DIFFICULTY_LEVEL_TOTAL_COUNT; i++)
+        mQuestionIndexesForSubjectsAndDifficulties = new List<List<List<int>>>((int)Question.DifficultyLevel.DIFFICULTY_LEVELS);
+        for (int i = 0; i < (int)Question.DifficultyLevel.DIFFICULTY_LEVELS; i++)
         {
-            mQuestionIndexesForSubjectsAndDifficulties.Add(new List<List<int>>((int)Question.Subject.SUBJECT_TOTAL_COUNT));
-            for (int j = 0; j < (int)Question.Subject.SUBJECT_TOTAL_COUNT; j++)
+            mQuestionIndexesForSubjectsAndDifficulties.Add(new List<List<int>>((int)Question.Subject.SUBJECTS));
+            for (int j = 0; j < (int)Question.Subject.SUBJECTS; j++)
             {
                 // Each of the D*S inner lists reserves MAXIMUM_QUESTION_NUMBER slots up front,
                 // even though most pairs hold far fewer questions.

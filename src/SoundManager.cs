@@ -40,6 +40,7 @@ public class SoundManager : Singleton <SoundManager>
 		AUDIO_CLIP_ID_MUSIC_1,
 		AUDIO_CLIP_ID_MUSIC_2,
 		AUDIO_CLIP_ID_MUSIC_3,
+		AUDIO_CLIP_ID_MUSIC_4,
 		AUDIO_CLIP_IDS
 	};
 	
@@ -165,6 +166,7 @@ public class SoundManager : Singleton <SoundManager>
 		case AudioClipID.AUDIO_CLIP_ID_MUSIC_1:
 		case AudioClipID.AUDIO_CLIP_ID_MUSIC_2:
 		case AudioClipID.AUDIO_CLIP_ID_MUSIC_3:
+		case AudioClipID.AUDIO_CLIP_ID_MUSIC_4:
 			audioSourceID = AudioSourceID.AUDIO_SOURCE_ID_MUSIC;
 			volumeID = VolumeID.VOLUME_ID_MUSIC;
 			break;
@@ -255,6 +257,7 @@ public class SoundManager : Singleton <SoundManager>
 		mAudioClips [(int) AudioClipID.AUDIO_CLIP_ID_MUSIC_1] = Resources.Load <AudioClip> ("Sounds/Music/Music01");
 		mAudioClips [(int) AudioClipID.AUDIO_CLIP_ID_MUSIC_2] = Resources.Load <AudioClip> ("Sounds/Music/Music02");
 		mAudioClips [(int) AudioClipID.AUDIO_CLIP_ID_MUSIC_3] = Resources.Load <AudioClip> ("Sounds/Music/Music03");
+		mAudioClips [(int) AudioClipID.AUDIO_CLIP_ID_MUSIC_4] = Resources.Load <AudioClip> ("Sounds/Music/Music04");
 
 		mAudioSources = new List <AudioSource> ((int) AudioSourceID.AUDIO_SOURCE_IDS);
 		for(int i = 0; i < (int) AudioSourceID.AUDIO_SOURCE_IDS; i ++)

@@ -283,6 +283,11 @@ namespace UnityEngine
 		public string text { get; internal set; }
 	}
 
+	public class TextGenerator
+	{
+		public int lineCount;
+	}
+
 	public class Texture : Object { }
 
 	public class Sprite : Object { }
@@ -338,6 +343,7 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
+		public static Vector3 operator *(float f, Vector3 v) => new Vector3(f * v.x, f * v.y, f * v.z);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 	}
 

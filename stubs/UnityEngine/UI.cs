@@ -43,6 +43,7 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text { get; set; } = "";
+		public TextGenerator cachedTextGenerator => new TextGenerator { lineCount = text.Split('\n').Length };
 	}
 
 	public class Image : Graphic
@@ -110,6 +111,7 @@ namespace UnityEngine.UI
 	{
 		public delegate char OnValidateInput(string text, int charIndex, char addedChar);
 		public OnValidateInput onValidateInput;
+		public char asteriskChar = '*';
 		public UnityEvent<string> onValueChanged { get; } = new UnityEvent<string>();
 		public UnityEvent<string> onEndEdit { get; } = new UnityEvent<string>();
 		public string text { get; set; } = "";
