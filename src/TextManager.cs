@@ -174,7 +174,7 @@ public class TextManager : Singleton<TextManager> {
 
 	/// <summary>
 	/// Ordinals into mGameLabels. GAME_LABEL_NONE is -1 and has no slot, and GAME_LABELS is the
-	/// count, 60 (26 scientist names, three groups of eleven gymkhana labels and Eddington), so
+	/// count, 69 (26 scientist names, three groups of eleven gymkhana labels, Eddington and nine tournament games), so
 	/// neither may be passed to GetGameLabel.
 	/// </summary>
 	public enum GameLabel {
@@ -244,6 +244,16 @@ public class TextManager : Singleton<TextManager> {
 		GAME_LABEL_GYMKHANA_FEM_10,
 
 		GAME_LABEL_EDDINGTON,
+
+		GAME_LABEL_AQUACLISM,
+		GAME_LABEL_TSUNAMI_BLITZ,
+		GAME_LABEL_TSUNAMI_BLITZ_SALVAGE,
+		GAME_LABEL_SCUBA_SWIM_CHALLENGE,
+		GAME_LABEL_SCUBA_SWIM_CHALLENGE_PENTA,
+		GAME_LABEL_SCUBA_SWIM_CHALLENGE_SLENDERELLA,
+		GAME_LABEL_SCUBA_SWIM_CHALLENGE_BOSS,
+		GAME_LABEL_SCUBA_SWIM_CHALLENGE_KING,
+		GAME_LABEL_TUBE_TUMBLER_EXPRESS,
 
 		GAME_LABELS
 	};
@@ -333,7 +343,7 @@ public class TextManager : Singleton<TextManager> {
 	}
 
 	private void LoadGameLabels() {
-		// Adds one empty string per ordinal from 0 up to GAME_LABELS, giving 60 slots that the
+		// Adds one empty string per ordinal from 0 up to GAME_LABELS, giving 69 slots that the
 		// assignments below overwrite by index.
 		for (GameLabel gameLabel = GameLabel.GAME_LABEL_0; gameLabel < GameLabel.GAME_LABELS; ++gameLabel) {
 			mGameLabels.Add("");
@@ -403,6 +413,16 @@ public class TextManager : Singleton<TextManager> {
 		mGameLabels[(int)GameLabel.GAME_LABEL_GYMKHANA_FEM_10] = "Gymkhana_FEM_10";
 
 		mGameLabels[(int)GameLabel.GAME_LABEL_EDDINGTON] = "Eddington";
+
+		mGameLabels[(int)GameLabel.GAME_LABEL_AQUACLISM] = "Aquaclism";
+		mGameLabels[(int)GameLabel.GAME_LABEL_TSUNAMI_BLITZ] = "Tsunami_Blitz";
+		mGameLabels[(int)GameLabel.GAME_LABEL_TSUNAMI_BLITZ_SALVAGE] = "Tsunami_Blitz_Salvage";
+		mGameLabels[(int)GameLabel.GAME_LABEL_SCUBA_SWIM_CHALLENGE] = "Scuba_Swim_Challenge";
+		mGameLabels[(int)GameLabel.GAME_LABEL_SCUBA_SWIM_CHALLENGE_PENTA] = "Scuba_Swim_Challenge_Penta";
+		mGameLabels[(int)GameLabel.GAME_LABEL_SCUBA_SWIM_CHALLENGE_SLENDERELLA] = "Scuba_Swim_Challenge_Slenderella";
+		mGameLabels[(int)GameLabel.GAME_LABEL_SCUBA_SWIM_CHALLENGE_BOSS] = "Scuba_Swim_Challenge_Boss";
+		mGameLabels[(int)GameLabel.GAME_LABEL_SCUBA_SWIM_CHALLENGE_KING] = "Scuba_Swim_Challenge_King";
+		mGameLabels[(int)GameLabel.GAME_LABEL_TUBE_TUMBLER_EXPRESS] = "Tube_Tumbler_Express";
 	}
 
 	public string GetGameLabel(GameLabel gameLabel) {
