@@ -1,7 +1,7 @@
 /*
  * Behaviour of a menu or game button on click: plays the click sound when enabled, raises a click
  * flag that the screen's script polls and resets when the flag is used, loads mSceneNameLoadedOnClick
- * when it names a scene, and, as an egoist, locks every other button so no second click gets in. A
+ * when it names a scene or quits when so set, and, as an egoist, locks every other button so no second click gets in. A
  * validation value (right or wrong answer) colours the button on request; ResetColour undoes it.
  */
 using UnityEngine;
@@ -19,6 +19,7 @@ public class ButtonControl : MonoBehaviour {
 	public bool mIsClickFlagUsed = false;
 	public bool mIsSoundEnabled = true;
 	public bool mIsEgoist = false;
+	public bool mIsApplicationQuitOnClick = false;
 	public Color mColourRight = new Color(0.2f, 0.8f, 0.2f);
 	public Color mColourWrong = new Color(0.9f, 0.2f, 0.2f);
 
@@ -45,6 +46,9 @@ public class ButtonControl : MonoBehaviour {
 		}
 		if (!string.IsNullOrEmpty(mSceneNameLoadedOnClick)) {
 			SceneManager.LoadScene(mSceneNameLoadedOnClick);
+		}
+		if (mIsApplicationQuitOnClick) {
+			Application.Quit();
 		}
 	}
 

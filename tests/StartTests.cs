@@ -22,4 +22,31 @@ public class StartTests
 		Assert.Equal("SceneMenuMain", Engine.SceneName);
 		Assert.Equal("Single player", GameObject.Find("ButtonPlay").GetComponentInChildren<UnityEngine.UI.Text>().text);
 	}
+
+	[Fact]
+	public void TheKidModeButtonTogglesKidModeAndItIsKeptOnTheNextStart()
+	{
+		string dataPath = Path.Combine(Path.GetTempPath(), "quiz-tests-" + Guid.NewGuid());
+		Directory.CreateDirectory(Path.Combine(dataPath, "Resources", "XML"));
+		foreach (string file in new[] { "Scenes.txt", "XML/Settings.xml", "XML/TextsEN.xml" })
+		{
+			File.Copy(Path.Combine(AppContext.BaseDirectory, "Resources", file), Path.Combine(dataPath, "Resources", file));
+		}
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+		try
+		{
+			Engine.Launch();
+			Engine.Wait(3.0f);
+			bool wasKidModeEnabled = QuestionGroupManager.GetInstance().IsKidModeEnabled();
+
+			Engine.Command("click ButtonKid");
+
+			Assert.NotEqual(wasKidModeEnabled, QuestionGroupManager.GetInstance().IsKidModeEnabled());
+			Assert.NotEqual(wasKidModeEnabled, Singleton<ConfigurationManager>.CreateInstance().IsKidModeEnabled());
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+		}
+	}
 }
