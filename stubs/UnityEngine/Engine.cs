@@ -79,12 +79,16 @@ namespace UnityEngine
 		private static void LoadSceneNow(string sceneName)
 		{
 			mPendingScene = null;
+			// As in the engine, a scene that the build does not hold is refused with an error.
+			if (!SceneData.Names().Contains(sceneName)) { Debug.LogError("Scene '" + sceneName + "' couldn't be loaded: it is not in Scenes.txt"); return; }
 			foreach (GameObject g in mRoots.ToList()) Destroy(g);
 			SceneName = sceneName;
 			IsLoadingScene = true;
 			List<GameObject> built = SceneData.Build(sceneName);
 			IsLoadingScene = false;
 			foreach (GameObject g in built.Where(g => g.activeInHierarchy)) Activate(g);
+			// Start runs before the new scene's first frame is shown.
+			foreach (MonoBehaviour b in Running().Where(b => !b.mIsStarted)) { if (b.IsRunning) { b.mIsStarted = true; b.Call("Start"); } }
 		}
 
 		/// <summary>Runs one frame of the player loop.</summary>
