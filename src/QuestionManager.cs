@@ -793,12 +793,24 @@ public class QuestionManager : Singleton<QuestionManager>
 
 
     /// <summary>
-    /// Logs an error and returns without touching mQuestions, so callers go on to write whatever
-    /// mQuestions already holds.
+    /// Reads the shared source file in Resources/XML, which holds every question once with one
+    /// Text element per language, and fills mQuestions with the texts in the given language.
     /// </summary>
     private void LoadQuestionFromFile(string fileName, string language)
     {
-        Debug.LogError("The multilingual question source is only available in the Unity Editor.");
+        mQuestions.Clear();
+        XmlDocument document = new XmlDocument();
+        document.Load(Path.Combine(Application.dataPath, "Resources/XML/" + fileName));
+        foreach (XmlElement questionElement in document.GetElementsByTagName("Question"))
+        {
+            XmlElement text = (XmlElement)questionElement.SelectSingleNode("Text[@Lang='" + language + "']");
+            if (text == null) continue;
+            List<string> answers = new List<string>();
+            for (int i = 0; i < 4; i++) answers.Add(text.GetAttribute("Answer" + i.ToString()));
+            int commonIndex;
+            Int32.TryParse(questionElement.GetAttribute("CommonID"), out commonIndex);
+            mQuestions.Add(new Question(text.GetAttribute("Wording"), answers, text.GetAttribute("ShortExplanation"), text.GetAttribute("LongExplanation"), questionElement.GetAttribute("Author"), questionElement.GetAttribute("Center"), questionElement.GetAttribute("Image"), GetDifficultyLevel(questionElement.GetAttribute("DifficultyLevel")), GetSubjectFromTheme(questionElement.GetAttribute("Theme")), commonIndex));
+        }
 	}
 
 

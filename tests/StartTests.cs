@@ -26,13 +26,7 @@ public class StartTests
 	[Fact]
 	public void TheKidModeButtonTogglesKidModeAndItIsKeptOnTheNextStart()
 	{
-		string dataPath = Path.Combine(Path.GetTempPath(), "quiz-tests-" + Guid.NewGuid());
-		Directory.CreateDirectory(Path.Combine(dataPath, "Resources", "XML"));
-		foreach (string file in new[] { "Scenes.txt", "XML/Settings.xml", "XML/TextsEN.xml" })
-		{
-			File.Copy(Path.Combine(AppContext.BaseDirectory, "Resources", file), Path.Combine(dataPath, "Resources", file));
-		}
-		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+		UseDataPathWith("Scenes.txt", "XML/Settings.xml", "XML/TextsEN.xml");
 		try
 		{
 			Engine.Launch();
@@ -48,5 +42,42 @@ public class StartTests
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
 		}
+	}
+
+	[Fact]
+	public void TheStartWritesEveryLanguagesQuestionFileFromTheSourceAndReadsItBack()
+	{
+		string dataPath = UseDataPathWith("Scenes.txt", "XML/Settings.xml", "XML/TextsEN.xml", "XML/Questions.xml");
+		try
+		{
+			Engine.Launch();
+			Engine.Wait(3.0f);
+			foreach (string lang in new[] { "En", "Es", "Fr", "Ar", "Eu", "Ga", "De" })
+			{
+				Assert.Contains("CommonID", File.ReadAllText(Path.Combine(dataPath, "Resources", "XML", "Questions" + lang + ".xml")));
+			}
+			int questionCount = Singleton<QuestionManager>.GetInstance().GetQuestionCount();
+			Assert.True(questionCount > 0);
+
+			Singleton<QuestionManager>.GetInstance().LoadQuestions();
+
+			Assert.Equal(questionCount, Singleton<QuestionManager>.GetInstance().GetQuestionCount());
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+		}
+	}
+
+	private static string UseDataPathWith(params string[] files)
+	{
+		string dataPath = Path.Combine(Path.GetTempPath(), "quiz-tests-" + Guid.NewGuid());
+		Directory.CreateDirectory(Path.Combine(dataPath, "Resources", "XML"));
+		foreach (string file in files)
+		{
+			File.Copy(Path.Combine(AppContext.BaseDirectory, "Resources", file), Path.Combine(dataPath, "Resources", file));
+		}
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+		return dataPath;
 	}
 }
