@@ -57,6 +57,7 @@ public class MenuOptionsControl : MonoBehaviour
 	{
 		mDropdownLanguageSelectedIndex = dropDownLanguage.value;
 		Singleton<ConfigurationManager>.GetInstance().SetLanguageID((ConfigurationManager.LanguageID)mDropdownLanguageSelectedIndex);
+		Singleton<ConfigurationManager>.GetInstance().SaveConfiguration();
 		// Relabels the whole screen in the newly chosen language while keeping the existing
 		// options and listeners.
 		StartInternal(true);
@@ -75,6 +76,7 @@ public class MenuOptionsControl : MonoBehaviour
 			SliderVolumeMusicText[1].text = ((int)SliderVolumeMusic.value).ToString() + "%";
 		}
 		Singleton<SoundManager>.GetInstance().SetVolume(SoundManager.VolumeID.VOLUME_ID_MUSIC, mSliderVolumeMusicValue);
+		Singleton<ConfigurationManager>.GetInstance().SaveConfiguration();
 		// Dragging fires many changes, but at most one click plays per 0.1 seconds; the reset
 		// starts the wait again.
 		if (mSecondsSinceSliderVolumeMusicSound >= 0.1f) {
@@ -92,6 +94,7 @@ public class MenuOptionsControl : MonoBehaviour
 			SliderVolumeEffectsText[1].text = ((int)SliderVolumeEffects.value).ToString() + "%";
 		}
 		Singleton<SoundManager>.GetInstance().SetVolume(SoundManager.VolumeID.VOLUME_ID_EFFECTS, mSliderVolumeEffectsValue);
+		Singleton<ConfigurationManager>.GetInstance().SaveConfiguration();
 		if (mSecondsSinceSliderVolumeEffectsSound >= 0.1f) {
 			mSecondsSinceSliderVolumeEffectsSound = 0.0f;
 			Singleton<SoundManager>.GetInstance().Play(SoundManager.AudioClipID.AUDIO_CLIP_ID_CLICK_1, false);
