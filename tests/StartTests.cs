@@ -69,7 +69,7 @@ public class StartTests
 		}
 	}
 
-	private static string UseDataPathWith(params string[] files)
+	internal static string UseDataPathWith(params string[] files)
 	{
 		string dataPath = Path.Combine(Path.GetTempPath(), "quiz-tests-" + Guid.NewGuid());
 		Directory.CreateDirectory(Path.Combine(dataPath, "Resources", "XML"));
