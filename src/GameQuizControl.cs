@@ -2148,7 +2148,7 @@ public class GameQuizControl : MonoBehaviour
 				mButtonResponseExit.enabled = numberOfQuestionsLeft > 0;
 				mButtonResponseExit.gameObject.SetActive(numberOfQuestionsLeft > 0);
 				buttonResponseContinueTextColor.a = numberOfQuestionsLeft > 0 ? buttonResponseContinueTextColor.a : 0.0f;
-				mButtonResponseExit.GetComponentInChildren<Text>().color = buttonResponseContinueTextColor;
+				mButtonResponseExit.GetComponentInChildren<Text>(true).color = buttonResponseContinueTextColor;
 
 				SingletonMonoBehaviour<NavigationManager>.GetInstance().SetStartSelectableNameInCurrentScene(mButtonResponseContinue.name);
 				SingletonMonoBehaviour<NavigationManager>.GetInstance().SetSelectableNameForChoiceButton("Fire3", string.Empty);

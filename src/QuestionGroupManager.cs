@@ -111,6 +111,7 @@ public class QuestionGroupManager : Singleton<QuestionGroupManager> {
 		StartPack();
 		int numberOfQuestionsPerPlayer = ConfigurationManager.IS_ARCADE_NORMAL_QUIZ_NUMBER_OF_QUESTIONS_REDUCED ? NUMBER_OF_QUESTIONS_PER_PLAYER_REDUCED : NUMBER_OF_QUESTIONS_PER_PLAYER;
 		Singleton<QuestionManager>.GetInstance().AddQuestions(ref mQuestionIndexes, numberOfQuestionsPerPlayer * numberOfPlayers, GetDifficultyLevel(quizLevel));
+		RandomizeAnswersOfPack();
 	}
 
 	/// <summary>
@@ -123,6 +124,7 @@ public class QuestionGroupManager : Singleton<QuestionGroupManager> {
 			int numberOfQuestionsForLevel = numberOfQuestions * (1 + (int)quizLevel) / (int)QuizLevel.QUIZ_LEVEL_ARCADE - mQuestionIndexes.Count;
 			Singleton<QuestionManager>.GetInstance().AddQuestions(ref mQuestionIndexes, numberOfQuestionsForLevel, GetDifficultyLevel(quizLevel));
 		}
+		RandomizeAnswersOfPack();
 	}
 
 	public void CreateQuestionPackChallenge(string gameName) {
@@ -171,6 +173,13 @@ public class QuestionGroupManager : Singleton<QuestionGroupManager> {
 			int candidateIndex = random.Next(candidates.Count);
 			mQuestionIndexes.Add(candidates[candidateIndex]);
 			candidates.RemoveAt(candidateIndex);
+		}
+		RandomizeAnswersOfPack();
+	}
+
+	private void RandomizeAnswersOfPack() {
+		foreach (int questionIndex in mQuestionIndexes) {
+			Singleton<QuestionManager>.GetInstance().GetQuestion(questionIndex).RandomizeAnswers();
 		}
 	}
 

@@ -30,6 +30,10 @@ namespace UnityEngine
 
 		private static IEnumerable<GameObject> AllObjects() => mKept.Concat(mRoots).ToList().SelectMany(r => r.transform.SelfAndDescendants());
 		internal static IEnumerable<GameObject> ActiveObjects() => AllObjects().Where(g => g.activeInHierarchy);
+		// As in the engine, a CanvasGroup's alpha and interactable reach every object under it.
+		private static IEnumerable<CanvasGroup> Groups(GameObject g) { for (Transform t = g.transform; t != null; t = t.parent) if (t.gameObject.GetComponent<CanvasGroup>() != null) yield return t.gameObject.GetComponent<CanvasGroup>(); }
+		private static bool IsShown(GameObject g) => Groups(g).All(c => c.alpha > 0.0f);
+		private static bool IsClickable(UI.Button b) => b.interactable && Groups(b.gameObject).All(c => c.interactable);
 		private static List<MonoBehaviour> Running() => ActiveObjects().SelectMany(g => g.mComponents).OfType<MonoBehaviour>().Where(b => b.IsRunning).ToList();
 
 		internal static void AwakeAndEnable(MonoBehaviour b)
@@ -133,13 +137,13 @@ namespace UnityEngine
 		public static string Show()
 		{
 			var lines = new List<string> { "scene " + SceneName };
-			foreach (GameObject g in ActiveObjects())
+			foreach (GameObject g in ActiveObjects().Where(IsShown))
 			{
 				foreach (Component c in g.mComponents)
 				{
 					string value = c switch
 					{
-						UI.Button b => "[" + (b.interactable ? "button" : "button, disabled") + "]",
+						UI.Button b => "[" + (IsClickable(b) ? "button" : "button, disabled") + "]",
 						UI.InputField f => "\"" + f.text + "\"",
 						UI.Dropdown d => d.value + " of [" + string.Join(", ", d.options.Select(o => o.text)) + "]",
 						UI.Slider s => s.value.ToString("0.###", CultureInfo.InvariantCulture),
@@ -162,7 +166,7 @@ namespace UnityEngine
 			{
 				case "click":
 					if (target?.GetComponent<UI.Button>() == null) return "no button " + (words.Length > 1 ? words[1] : "");
-					if (target.GetComponent<UI.Button>().interactable) target.GetComponent<UI.Button>().onClick.Invoke();
+					if (IsClickable(target.GetComponent<UI.Button>())) target.GetComponent<UI.Button>().onClick.Invoke();
 					Frame();
 					return "";
 				case "press":

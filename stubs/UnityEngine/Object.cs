@@ -37,7 +37,7 @@ namespace UnityEngine
 		public string tag => gameObject.tag;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public Component GetComponent(string typeName) => gameObject.mComponents.FirstOrDefault(c => c.GetType().Name == typeName);
-		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 		public void GetComponentsInChildren<T>(List<T> results) => gameObject.GetComponentsInChildren(results);
 		public T[] GetComponentsInChildren<T>() { var l = new List<T>(); gameObject.GetComponentsInChildren(l); return l.ToArray(); }
 	}
@@ -104,7 +104,7 @@ namespace UnityEngine
 			if (Engine.IsLoadingScene == false && activeInHierarchy && c is MonoBehaviour mb) Engine.AwakeAndEnable(mb);
 			return c;
 		}
-		public T GetComponentInChildren<T>() { var l = new List<T>(); GetComponentsInChildren(l); return l.FirstOrDefault(); }
+		public T GetComponentInChildren<T>(bool includeInactive = false) => transform.SelfAndDescendants().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.mComponents.OfType<T>()).FirstOrDefault();
 		public void GetComponentsInChildren<T>(List<T> results)
 		{
 			results.Clear();
