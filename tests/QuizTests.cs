@@ -6,14 +6,15 @@ using Xunit;
 
 public class QuizTests
 {
-	private static void StartGame(string goToGame)
+	private static string StartGame(string goToGame)
 	{
-		StartTests.UseDataPathWith("Scenes.txt", "XML/Settings.xml", "XML/TextsEN.xml", "XML/Questions.xml");
+		string dataPath = StartTests.UseDataPathWith("Scenes.txt", "XML/Settings.xml", "XML/TextsEN.xml", "XML/Questions.xml");
 		Engine.Launch();
 		Engine.Wait(3.0f);
 		foreach (string command in goToGame.Split(';')) Engine.Command(command);
 		Engine.Wait(3.0f);
 		Engine.Command("click ButtonLaunchOK");
+		return dataPath;
 	}
 
 	/// <summary>Waits for the question panel, clicks the right or a wrong choice and waits for the response panel.</summary>
@@ -171,6 +172,56 @@ public class QuizTests
 		}
 		finally
 		{
+			Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+		}
+	}
+
+	private static void PlayArcadeGame(bool isRight)
+	{
+		for (int question = 0; question < 10; question++)
+		{
+			Answer(isRight);
+			Engine.Command("click ButtonResponseContinue");
+		}
+		Engine.Wait(3.0f);
+		Engine.Command("click ButtonReviewOK");
+	}
+
+	[Fact]
+	public void InArcadeModeARankeableScoreIsEnteredUnderTheTypedNicknameAndALowOneGoesStraightToTheRanking()
+	{
+		ConfigurationManager.IS_ARCADE_MODE_ENABLED = true;
+		try
+		{
+			string dataPath = StartGame("click ButtonPlay");
+			PlayArcadeGame(true);
+			Assert.Equal("SceneMenuArcadeRecord", Engine.SceneName);
+			Engine.Command("type InputFieldNickname");
+			Assert.Equal("Anonymous", GameObject.Find("InputFieldNickname").GetComponent<InputField>().text);
+			Assert.True(Singleton<PlayerManager>.GetInstance().IsLocalPlayerNicknameInvalid());
+			Engine.Command("type InputFieldNickname A!");
+			Assert.Equal("A  ", Singleton<PlayerManager>.GetInstance().GetLocalPlayerNickname());
+			Engine.Command("click ButtonContinue");
+
+			Assert.Equal("SceneMenuArcadeRanking", Engine.SceneName);
+			Assert.Equal(" 1.  A", TextOf("ImageRankingName0"));
+			Assert.Equal(" 2.  Albert", TextOf("ImageRankingName1"));
+			Assert.Equal(1.0f, GameObject.Find("ImageRankingName0").GetComponentInChildren<Text>().color.r);
+			string settings = System.IO.File.ReadAllText(System.IO.Path.Combine(dataPath, "Resources", "XML", "Settings.xml"));
+			Assert.Contains("t0=\"A\"", settings);
+			Assert.Contains("t1=\"Albert\"", settings);
+
+			Engine.Command("click ButtonBack");
+			Engine.Command("click ButtonPlay");
+			Engine.Wait(3.0f);
+			Engine.Command("click ButtonLaunchOK");
+			PlayArcadeGame(false);
+			Assert.Equal("SceneMenuArcadeRanking", Engine.SceneName);
+			Assert.Equal(" 1.  A", TextOf("ImageRankingName0"));
+		}
+		finally
+		{
+			ConfigurationManager.IS_ARCADE_MODE_ENABLED = false;
 			Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
 		}
 	}
