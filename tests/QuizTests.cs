@@ -49,11 +49,24 @@ public class QuizTests
 			Engine.Wait(3.0f);
 			Assert.True(IsShown("PanelGUIResponse"));
 
+			// Eleven of the twenty easy questions have a long explanation, so some of these ten do.
+			bool isDetailsShown = false;
 			for (int question = 1; question < 10; question++)
 			{
 				Engine.Command("click ButtonResponseContinue");
 				Answer(false);
+				string longExplanation = QuestionGroupManager.GetInstance().GetCurrentQuestion().GetLongExplanation();
+				if (longExplanation.Length >= 10 && !isDetailsShown)
+				{
+					Engine.Command("click ButtonResponseDetails");
+					Engine.Wait(3.0f);
+					Assert.StartsWith(longExplanation, TextOf("TextDetailsLongExplanation"));
+					Engine.Command("click ButtonDetailsExit");
+					Engine.Wait(3.0f);
+					isDetailsShown = IsShown("PanelGUIResponse");
+				}
 			}
+			Assert.True(isDetailsShown);
 			Engine.Command("click ButtonResponseContinue");
 			Engine.Wait(3.0f);
 			Assert.True(IsShown("PanelGUIReview"));
