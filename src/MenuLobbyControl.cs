@@ -254,8 +254,8 @@ public class MenuLobbyControl : MonoBehaviour {
                 for (int i = 0; i < mRegions.Count; i++) {
                     mRegionOptionList.Add(mRegions[i]);
                 }
-                // AddOptions appends to the options the dropdown already has, so each full pass
-                // adds the names again.
+                // Cleared first: AddOptions appends, and Start makes two full passes.
+                mDropdownRegionSelection.ClearOptions();
                 mDropdownRegionSelection.AddOptions(mRegionOptionList);
                 // The listener is registered only after this assignment, so setting the value here
                 // does not run the region handler.

@@ -28,9 +28,9 @@ public static class PlayfabManager {
 		LoginWithPlayFabRequest request = new LoginWithPlayFabRequest { Username = nickname, Password = password };
 		Action<LoginResult> onLoggedIn = result => {
 			mCurrentLoginRegionType = GetRegionType(result.ContinentCode);
-			UpdateUserDataRequest dataRequest = new UpdateUserDataRequest();
-			dataRequest.Data["AdditionalInfo"] = additionalInfo;
-			PlayFabClientAPI.UpdateUserData(dataRequest, null, null);
+			// Leaderboards show the display name, which carries the additional info after the separator.
+			UpdateUserTitleDisplayNameRequest nameRequest = new UpdateUserTitleDisplayNameRequest { DisplayName = additionalInfo == "" ? nickname : nickname + PlayerManager.NICKNAME_SEPARATOR_STRING + additionalInfo };
+			PlayFabClientAPI.UpdateUserTitleDisplayName(nameRequest, null, null);
 			onSuccess(result);
 		};
 		PlayFabClientAPI.LoginWithPlayFab(request, onLoggedIn, error => {

@@ -18,7 +18,7 @@ namespace PlayFab
 
 	public static class PlayFabClientAPI
 	{
-		public class Account { public string Password { get; set; } = ""; public string AdditionalInfo { get; set; } = ""; public string ContinentCode { get; set; } = ""; }
+		public class Account { public string Password { get; set; } = ""; public string DisplayName { get; set; } = ""; public string ContinentCode { get; set; } = ""; }
 		public class Board { public int Version { get; set; } public double ResetSeconds { get; set; } public Dictionary<string, int> Values { get; set; } = new Dictionary<string, int>(); }
 		public class Store
 		{
@@ -69,13 +69,13 @@ namespace PlayFab
 			resultCallback?.Invoke(new RegisterPlayFabUserResult { PlayFabId = request.Username });
 		}
 
-		public static void UpdateUserData(UpdateUserDataRequest request, Action<UpdateUserDataResult> resultCallback, Action<PlayFabError> errorCallback)
+		public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback)
 		{
 			if (!IsClientLoggedIn()) { Fail(errorCallback, "NotLoggedIn"); return; }
 			Store store = Load();
-			if (request.Data.TryGetValue("AdditionalInfo", out string info)) store.Accounts[mLoggedInName].AdditionalInfo = info;
+			store.Accounts[mLoggedInName].DisplayName = request.DisplayName;
 			Save(store);
-			resultCallback?.Invoke(new UpdateUserDataResult());
+			resultCallback?.Invoke(new UpdateUserTitleDisplayNameResult { DisplayName = request.DisplayName });
 		}
 
 		public static void UpdatePlayerStatistics(UpdatePlayerStatisticsRequest request, Action<UpdatePlayerStatisticsResult> resultCallback, Action<PlayFabError> errorCallback)
@@ -92,17 +92,18 @@ namespace PlayFab
 		}
 
 		/// <summary>The board ranked by value, highest first, positions from 0.</summary>
-		private static List<PlayerLeaderboardEntry> Ranked(Board board) =>
+		private static List<PlayerLeaderboardEntry> Ranked(Store store, Board board) =>
 			board.Values.OrderByDescending(v => v.Value).ThenBy(v => v.Key, StringComparer.Ordinal)
-				.Select((v, i) => new PlayerLeaderboardEntry { PlayFabId = v.Key, DisplayName = v.Key, StatValue = v.Value, Position = i }).ToList();
+				.Select((v, i) => new PlayerLeaderboardEntry { PlayFabId = v.Key, DisplayName = store.Accounts.TryGetValue(v.Key, out Account a) && a.DisplayName != "" ? a.DisplayName : v.Key, StatValue = v.Value, Position = i }).ToList();
 
 		public static void GetLeaderboard(GetLeaderboardRequest request, Action<GetLeaderboardResult> resultCallback, Action<PlayFabError> errorCallback)
 		{
 			if (!IsClientLoggedIn()) { Fail(errorCallback, "NotLoggedIn"); return; }
-			Board board = Load().Boards.GetValueOrDefault(request.StatisticName) ?? new Board();
+			Store store = Load();
+			Board board = store.Boards.GetValueOrDefault(request.StatisticName) ?? new Board();
 			resultCallback?.Invoke(new GetLeaderboardResult
 			{
-				Leaderboard = Ranked(board).Skip(request.StartPosition).Take(request.MaxResultsCount).ToList(),
+				Leaderboard = Ranked(store, board).Skip(request.StartPosition).Take(request.MaxResultsCount).ToList(),
 				Version = board.Version,
 				NextReset = DateTime.UtcNow.AddSeconds(board.ResetSeconds)
 			});
@@ -112,8 +113,9 @@ namespace PlayFab
 		public static void GetLeaderboardAroundPlayer(GetLeaderboardAroundPlayerRequest request, Action<GetLeaderboardAroundPlayerResult> resultCallback, Action<PlayFabError> errorCallback)
 		{
 			if (!IsClientLoggedIn()) { Fail(errorCallback, "NotLoggedIn"); return; }
-			Board board = Load().Boards.GetValueOrDefault(request.StatisticName) ?? new Board();
-			List<PlayerLeaderboardEntry> ranked = Ranked(board);
+			Store store = Load();
+			Board board = store.Boards.GetValueOrDefault(request.StatisticName) ?? new Board();
+			List<PlayerLeaderboardEntry> ranked = Ranked(store, board);
 			int playerIndex = ranked.FindIndex(e => e.PlayFabId == mLoggedInName);
 			int first = Math.Max(0, Math.Min(playerIndex - request.MaxResultsCount / 2, ranked.Count - request.MaxResultsCount));
 			resultCallback?.Invoke(new GetLeaderboardAroundPlayerResult { Leaderboard = ranked.Skip(first).Take(request.MaxResultsCount).ToList(), Version = board.Version });
@@ -127,8 +129,8 @@ namespace PlayFab.ClientModels
 	public class LoginResult { public string PlayFabId, ContinentCode; }
 	public class RegisterPlayFabUserRequest { public string Username, Password; }
 	public class RegisterPlayFabUserResult { public string PlayFabId; }
-	public class UpdateUserDataRequest { public Dictionary<string, string> Data = new Dictionary<string, string>(); }
-	public class UpdateUserDataResult { }
+	public class UpdateUserTitleDisplayNameRequest { public string DisplayName; }
+	public class UpdateUserTitleDisplayNameResult { public string DisplayName; }
 	public class StatisticUpdate { public string StatisticName; public int Value; }
 	public class UpdatePlayerStatisticsRequest { public List<StatisticUpdate> Statistics = new List<StatisticUpdate>(); }
 	public class UpdatePlayerStatisticsResult { }
