@@ -39,6 +39,8 @@ public class QuizRulesTests
 	[Fact]
 	public void EnoughPointsRaiseTheRankOnceAndTheNextRankNeedsItsOwnThreshold()
 	{
+		Engine.Launch();
+		Engine.Wait(3.0f);
 		ScoreManager scoreManager = Singleton<ScoreManager>.CreateInstance();
 		try
 		{
@@ -69,6 +71,8 @@ public class QuizRulesTests
 	[Fact]
 	public void ATiedScoreIsEnteredAfterTheEqualEntriesAndALowOneIsRefusedWhenTheTableIsFull()
 	{
+		Engine.Launch();
+		Engine.Wait(3.0f);
 		ScoreManager scoreManager = Singleton<ScoreManager>.CreateInstance();
 		try
 		{

@@ -49,10 +49,13 @@ namespace PlayFab
 
 		public static void ForgetAllCredentials() => mLoggedInName = null;
 
+		/// <summary>Letters and digits, padded with spaces at most.</summary>
+		private static bool IsValidUsername(string username) => !string.IsNullOrWhiteSpace(username) && username.TrimEnd(' ').All(char.IsLetterOrDigit);
+
 		public static void LoginWithPlayFab(LoginWithPlayFabRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
 		{
 			Store store = Load();
-			if (string.IsNullOrEmpty(request.Username)) { Fail(errorCallback, "Invalid username"); return; }
+			if (!IsValidUsername(request.Username)) { Fail(errorCallback, "Invalid username"); return; }
 			if (!store.Accounts.TryGetValue(request.Username, out Account account)) { Fail(errorCallback, "AccountNotFound"); return; }
 			if (account.Password != request.Password) { Fail(errorCallback, "Invalid username or password"); return; }
 			mLoggedInName = request.Username;
@@ -62,7 +65,7 @@ namespace PlayFab
 		public static void RegisterPlayFabUser(RegisterPlayFabUserRequest request, Action<RegisterPlayFabUserResult> resultCallback, Action<PlayFabError> errorCallback)
 		{
 			Store store = Load();
-			if (string.IsNullOrEmpty(request.Username)) { Fail(errorCallback, "Invalid username"); return; }
+			if (!IsValidUsername(request.Username)) { Fail(errorCallback, "Invalid username"); return; }
 			if (store.Accounts.ContainsKey(request.Username)) { Fail(errorCallback, "UsernameNotAvailable"); return; }
 			store.Accounts[request.Username] = new Account { Password = request.Password ?? "", ContinentCode = store.DefaultContinentCode };
 			Save(store);

@@ -1,0 +1,170 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class OnlineTests
+{
+	private static string Start()
+	{
+		Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "quiz-tests-" + Guid.NewGuid()));
+		string dataPath = StartTests.UseDataPathWith("Scenes.txt", "XML/Settings.xml", "XML/TextsEN.xml", "XML/Questions.xml");
+		File.Copy(Path.Combine(AppContext.BaseDirectory, "PlayFabSeed.json"), Path.Combine(dataPath, "PlayFabSeed.json"));
+		Engine.Launch();
+		Engine.Wait(3.0f);
+		return dataPath;
+	}
+
+	private static void End()
+	{
+		Singleton<NetClientManager>.GetInstance().Request(NetClientManager.RequestType.REQUEST_TYPE_REQUEST_SIGN_OUT);
+		Singleton<NetClientManager>.GetInstance().IsRequestStatusRetrievedAndReset(NetClientManager.RequestType.REQUEST_TYPE_REQUEST_SIGN_OUT, NetClientManager.RequestStatus.REQUEST_STATUS_SUCCESS);
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+	}
+
+	private static void SignIn(string nickname, string info, string password)
+	{
+		Engine.Command("click ButtonRanking");
+		Engine.Command("type InputFieldNickname " + nickname);
+		Engine.Command("type InputFieldInfo " + info);
+		Engine.Command("type InputFieldPassword " + password);
+		Engine.Command("click ButtonContinue");
+		Engine.Wait(0.1f);
+	}
+
+	private static string TextOf(string name) => GameObject.Find(name).GetComponentInChildren<Text>().text;
+
+	/// <summary>Plays an online quiz that a miss ends: the given number of right answers, then a wrong one, up to the final ranking.</summary>
+	private static void PlayUntilTheRanking(int rightAnswers)
+	{
+		Assert.Equal("SceneLoadingOnline", Engine.SceneName);
+		Assert.Equal("Loading the game", TextOf("TextLoadingOnlineTitle"));
+		Engine.Wait(3.5f);
+		Assert.Equal("SceneGameQuiz", Engine.SceneName);
+		Engine.Wait(3.0f);
+		Engine.Command("click ButtonLaunchOK");
+		for (int question = 0; question <= rightAnswers; question++)
+		{
+			Engine.Wait(3.0f);
+			int right = QuestionGroupManager.GetInstance().GetCurrentQuestion().GetRightChoiceIndex();
+			Engine.Command("click ButtonChoice" + (1 + (question < rightAnswers ? right : (right + 1) % 4)));
+			Engine.Wait(5.0f);
+			Engine.Command("click ButtonResponseContinue");
+		}
+		Engine.Wait(3.0f);
+		Engine.Command("click ButtonReviewOK");
+		Engine.Wait(3.0f);
+		Assert.Equal(1.0f, GameObject.Find("PanelGUIRanking").GetComponent<CanvasGroup>().alpha);
+	}
+
+	[Fact]
+	public void SignInFiltersTheFieldsMovesOnAndAWrongPasswordOrNoNicknameShowsTheErrorForFourSeconds()
+	{
+		string dataPath = Start();
+		try
+		{
+			SignIn("Ann!", "Team 1?", "pw-1");
+			Assert.Equal("SceneMenuOnline", Engine.SceneName);
+			Assert.True(Singleton<NetClientManager>.GetInstance().IsLoggedIn());
+			Assert.Equal("Team 1", Singleton<PlayerManager>.GetInstance().GetLocalPlayerAdditionalInfo());
+			Assert.Contains("nk=\"Ann\"", File.ReadAllText(Path.Combine(dataPath, "Resources", "XML", "Settings.xml")));
+
+			Assert.Null(GameObject.Find("ButtonGymkhana"));
+			Engine.Command("click ButtonSignOut");
+			Engine.Wait(0.1f);
+			Assert.Equal("SceneMenuMain", Engine.SceneName);
+			Assert.False(Singleton<NetClientManager>.GetInstance().IsLoggedIn());
+
+			foreach (string nicknameAndPassword in new[] { "Ann other", " pw1" })
+			{
+				SignIn(nicknameAndPassword.Split(' ')[0], "", nicknameAndPassword.Split(' ')[1]);
+				Assert.Equal("SceneMenuLogin", Engine.SceneName);
+				Assert.NotEqual("", TextOf("TextWarningError"));
+				Assert.True(GameObject.Find("ButtonContinue").GetComponent<Button>().interactable);
+				Engine.Wait(4.1f);
+				Assert.Equal("", TextOf("TextWarningError"));
+				Engine.Command("click ButtonCancel");
+			}
+		}
+		finally
+		{
+			End();
+		}
+	}
+
+	[Fact]
+	public void TwoAccountsPlayingTheGlobalCompetitionAreRankedByScoreInTheGameAndInTheRankingMenu()
+	{
+		Start();
+		try
+		{
+			SignIn("Ann", "Team1", "pw1");
+			Engine.Command("click ButtonGlobal");
+			PlayUntilTheRanking(1);
+			Assert.Equal("1.  Ann", TextOf("ImageRankingName0"));
+			Engine.Command("click ButtonRankingOK");
+			Engine.Wait(3.0f);
+			Engine.Command("click ButtonExitOK");
+
+			SignIn("Bob", "School2", "pw2");
+			Engine.Command("click ButtonGlobal");
+			PlayUntilTheRanking(2);
+			Assert.Equal("1.  Bob", TextOf("ImageRankingName0"));
+			Assert.Equal("2.  Ann", TextOf("ImageRankingName1"));
+			Engine.Command("click ButtonRankingOK");
+			Engine.Wait(3.0f);
+			Engine.Command("click ButtonExitOK");
+
+			Engine.Command("click ButtonRanking");
+			Engine.Command("click ButtonContinue");
+			Engine.Wait(0.1f);
+			Engine.Command("click ButtonLeaderboard");
+			Engine.Wait(1.0f);
+			Assert.Equal("1.  Bob", TextOf("ImageRankingName0"));
+			Assert.Equal("2.  Ann", TextOf("ImageRankingName1"));
+			Assert.True(int.Parse(TextOf("ImageRankingScore0")) > int.Parse(TextOf("ImageRankingScore1")));
+			Engine.Wait(4.0f);
+			Assert.Equal("1.  School2", TextOf("ImageRankingName0"));
+		}
+		finally
+		{
+			End();
+		}
+	}
+
+	[Fact]
+	public void TheLobbyListsTheOpenTournamentGamesAndAJoinedGameIsPlayedOnItsOwnBoard()
+	{
+		Start();
+		try
+		{
+			SignIn("Cid", "", "pw3");
+			Engine.Command("click ButtonTournament");
+			Engine.Wait(1.0f);
+			Assert.Equal(8, GameObject.Find("DropdownRegionSelection").GetComponent<Dropdown>().options.Count);
+			Dropdown games = GameObject.Find("DropdownGameSelection").GetComponent<Dropdown>();
+			Assert.Contains(games.options, o => o.text == "Aquaclism");
+			Assert.DoesNotContain(games.options, o => o.text == "Tsunami_Blitz");
+			Engine.Command("select DropdownGameSelection 1");
+			string game = games.options[1].text;
+
+			Engine.Command("click ButtonJoin");
+			Assert.Equal(game, Singleton<PlayerManager>.GetInstance().GetCurrentGameName());
+			PlayUntilTheRanking(1);
+			Assert.Equal(game, TextOf("TextRankingGame"));
+			Assert.Equal("1.  Cid", TextOf("ImageRankingName0"));
+			foreach (string board in new[] { "LEADERBOARD_EUROPE", "Global" })
+			{
+				Singleton<NetClientManager>.GetInstance().Request(NetClientManager.RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD, board);
+				Assert.Equal("Cid", PlayfabManager.GetLeaderboard(board)[0].DisplayName);
+				Singleton<NetClientManager>.GetInstance().IsRequestStatusRetrievedAndReset(NetClientManager.RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD, NetClientManager.RequestStatus.REQUEST_STATUS_SUCCESS);
+				Singleton<NetClientManager>.GetInstance().IsRequestStatusRetrievedAndReset(NetClientManager.RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD_PART_2, NetClientManager.RequestStatus.REQUEST_STATUS_SUCCESS);
+			}
+		}
+		finally
+		{
+			End();
+		}
+	}
+}
