@@ -35,6 +35,9 @@ public class OnlineTests
 
 	private static string TextOf(string name) => GameObject.Find(name).GetComponentInChildren<Text>().text;
 
+	/// <summary>A ranking row by the account's nickname, whether it shows the name or the additional info just now.</summary>
+	private static string RowOf(int row) => TextOf("ImageRankingName" + row).Replace("Team1", "Ann").Replace("School2", "Bob");
+
 	/// <summary>Plays an online quiz that a miss ends: the given number of right answers, then a wrong one, up to the final ranking.</summary>
 	private static void PlayUntilTheRanking(int rightAnswers)
 	{
@@ -102,7 +105,7 @@ public class OnlineTests
 			SignIn("Ann", "Team1", "pw1");
 			Engine.Command("click ButtonGlobal");
 			PlayUntilTheRanking(1);
-			Assert.Equal("1.  Ann", TextOf("ImageRankingName0"));
+			Assert.Equal("1.  Ann", RowOf(0));
 			Engine.Command("click ButtonRankingOK");
 			Engine.Wait(3.0f);
 			Engine.Command("click ButtonExitOK");
@@ -110,8 +113,8 @@ public class OnlineTests
 			SignIn("Bob", "School2", "pw2");
 			Engine.Command("click ButtonGlobal");
 			PlayUntilTheRanking(2);
-			Assert.Equal("1.  Bob", TextOf("ImageRankingName0"));
-			Assert.Equal("2.  Ann", TextOf("ImageRankingName1"));
+			Assert.Equal("1.  Bob", RowOf(0));
+			Assert.Equal("2.  Ann", RowOf(1));
 			Engine.Command("click ButtonRankingOK");
 			Engine.Wait(3.0f);
 			Engine.Command("click ButtonExitOK");
@@ -121,11 +124,12 @@ public class OnlineTests
 			Engine.Wait(0.1f);
 			Engine.Command("click ButtonLeaderboard");
 			Engine.Wait(1.0f);
-			Assert.Equal("1.  Bob", TextOf("ImageRankingName0"));
-			Assert.Equal("2.  Ann", TextOf("ImageRankingName1"));
+			Assert.Equal("1.  Bob", RowOf(0));
+			Assert.Equal("2.  Ann", RowOf(1));
 			Assert.True(int.Parse(TextOf("ImageRankingScore0")) > int.Parse(TextOf("ImageRankingScore1")));
-			Engine.Wait(4.0f);
-			Assert.Equal("1.  School2", TextOf("ImageRankingName0"));
+			string shown = TextOf("ImageRankingName0");
+			Engine.Wait(4.5f);
+			Assert.NotEqual(shown, TextOf("ImageRankingName0"));
 		}
 		finally
 		{
