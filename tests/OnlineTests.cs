@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,32 +34,27 @@ public class OnlineTests
 		Engine.Wait(0.1f);
 	}
 
-	private static string TextOf(string name) => GameObject.Find(name).GetComponentInChildren<Text>().text;
-
 	/// <summary>A ranking row by the account's nickname, whether it shows the name or the additional info just now.</summary>
-	private static string RowOf(int row) => TextOf("ImageRankingName" + row).Replace("Team1", "Ann").Replace("School2", "Bob");
+	private static string RowOf(int row) => QuizTests.TextOf("ImageRankingName" + row).Replace("Team1", "Ann").Replace("School2", "Bob");
 
 	/// <summary>Plays an online quiz that a miss ends: the given number of right answers, then a wrong one, up to the final ranking.</summary>
 	private static void PlayUntilTheRanking(int rightAnswers)
 	{
 		Assert.Equal("SceneLoadingOnline", Engine.SceneName);
-		Assert.Equal("Loading the game", TextOf("TextLoadingOnlineTitle"));
+		Assert.Equal("Loading the game", QuizTests.TextOf("TextLoadingOnlineTitle"));
 		Engine.Wait(3.5f);
 		Assert.Equal("SceneGameQuiz", Engine.SceneName);
 		Engine.Wait(3.0f);
 		Engine.Command("click ButtonLaunchOK");
 		for (int question = 0; question <= rightAnswers; question++)
 		{
-			Engine.Wait(3.0f);
-			int right = QuestionGroupManager.GetInstance().GetCurrentQuestion().GetRightChoiceIndex();
-			Engine.Command("click ButtonChoice" + (1 + (question < rightAnswers ? right : (right + 1) % 4)));
-			Engine.Wait(5.0f);
+			QuizTests.Answer(question < rightAnswers);
 			Engine.Command("click ButtonResponseContinue");
 		}
 		Engine.Wait(3.0f);
 		Engine.Command("click ButtonReviewOK");
 		Engine.Wait(3.0f);
-		Assert.Equal(1.0f, GameObject.Find("PanelGUIRanking").GetComponent<CanvasGroup>().alpha);
+		Assert.True(QuizTests.IsShown("PanelGUIRanking"));
 	}
 
 	[Fact]
@@ -83,10 +79,10 @@ public class OnlineTests
 			{
 				SignIn(nicknameAndPassword.Split(' ')[0], "", nicknameAndPassword.Split(' ')[1]);
 				Assert.Equal("SceneMenuLogin", Engine.SceneName);
-				Assert.NotEqual("", TextOf("TextWarningError"));
+				Assert.NotEqual("", QuizTests.TextOf("TextWarningError"));
 				Assert.True(GameObject.Find("ButtonContinue").GetComponent<Button>().interactable);
 				Engine.Wait(4.1f);
-				Assert.Equal("", TextOf("TextWarningError"));
+				Assert.Equal("", QuizTests.TextOf("TextWarningError"));
 				Engine.Command("click ButtonCancel");
 			}
 		}
@@ -126,10 +122,16 @@ public class OnlineTests
 			Engine.Wait(1.0f);
 			Assert.Equal("1.  Bob", RowOf(0));
 			Assert.Equal("2.  Ann", RowOf(1));
-			Assert.True(int.Parse(TextOf("ImageRankingScore0")) > int.Parse(TextOf("ImageRankingScore1")));
-			string shown = TextOf("ImageRankingName0");
-			Engine.Wait(4.5f);
-			Assert.NotEqual(shown, TextOf("ImageRankingName0"));
+			Assert.True(int.Parse(QuizTests.TextOf("ImageRankingScore0")) > int.Parse(QuizTests.TextOf("ImageRankingScore1")));
+			// The rows come in with names; the 4-second swap flag is shared by every ranking, so the
+			// first swap may keep names and the next one shows the additional info.
+			HashSet<string> shown = new HashSet<string> { QuizTests.TextOf("ImageRankingName0") };
+			for (int swap = 0; swap < 2; swap++)
+			{
+				Engine.Wait(4.5f);
+				shown.Add(QuizTests.TextOf("ImageRankingName0"));
+			}
+			Assert.Equal(new HashSet<string> { "1.  Bob", "1.  School2" }, shown);
 		}
 		finally
 		{
@@ -156,8 +158,8 @@ public class OnlineTests
 			Engine.Command("click ButtonJoin");
 			Assert.Equal(game, Singleton<PlayerManager>.GetInstance().GetCurrentGameName());
 			PlayUntilTheRanking(1);
-			Assert.Equal(game, TextOf("TextRankingGame"));
-			Assert.Equal("1.  Cid", TextOf("ImageRankingName0"));
+			Assert.Equal(game, QuizTests.TextOf("TextRankingGame"));
+			Assert.Equal("1.  Cid", QuizTests.TextOf("ImageRankingName0"));
 			foreach (string board in new[] { "LEADERBOARD_EUROPE", "Global" })
 			{
 				Singleton<NetClientManager>.GetInstance().Request(NetClientManager.RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD, board);

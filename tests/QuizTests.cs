@@ -18,7 +18,7 @@ public class QuizTests
 	}
 
 	/// <summary>Waits for the question panel, clicks the right or a wrong choice and waits for the response panel.</summary>
-	private static void Answer(bool isRight)
+	internal static void Answer(bool isRight)
 	{
 		Engine.Wait(3.0f);
 		int right = QuestionGroupManager.GetInstance().GetCurrentQuestion().GetRightChoiceIndex();
@@ -26,9 +26,9 @@ public class QuizTests
 		Engine.Wait(5.0f);
 	}
 
-	private static bool IsShown(string panelName) => GameObject.Find(panelName).GetComponent<CanvasGroup>().alpha == 1.0f;
+	internal static bool IsShown(string panelName) => GameObject.Find(panelName).GetComponent<CanvasGroup>().alpha == 1.0f;
 
-	private static string TextOf(string name) => GameObject.Find(name).GetComponentInChildren<Text>().text;
+	internal static string TextOf(string name) => GameObject.Find(name).GetComponentInChildren<Text>().text;
 
 	[Fact]
 	public void ASoloGameScoresTheRightAnswersAndItsPointsToTheNextRankAreKept()
