@@ -2,8 +2,8 @@
  * Starts the game's singleton managers, either all in one call or one per indexed call with a
  * progress fraction and banner text. Each frame it checks arcade-mode stick and button
  * combinations for both players to quit, reboot, or reset and reboot. Reboot and power-off run
- * bash with sudo, and only in release builds on the Linux player. Quitting the application
- * triggers the power-off path.
+ * sudo, with its password on standard input, and only in release builds on the Linux player.
+ * Quitting the application triggers the power-off path.
  */
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -17,6 +17,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 	public const string REVERSE_COMPANY_ID = "LS oidutS elpmaxE" ;
 	public const string REVERSE_YEAR_ID = "4202-6102" ;
 	public const string COPYRIGHT_ID = "©" ;
+	const string SUDO_PASSWORD = "SUDO_PASSWORD_PLACEHOLDER" ;
 	#endregion
 	protected GameManager() {
 	}
@@ -134,25 +135,26 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 		return new KeyValuePair<float, string>(progressValue, progressMarkDescriptionValue);
 	}
 	/// <summary>
-	/// The password is echoed into sudo -S. WaitForExit blocks the quitting thread until bash
-	/// returns.
+	/// The password is written to sudo -S on its standard input. WaitForExit blocks the quitting
+	/// thread until sudo returns.
 	/// </summary>
 	void OnApplicationQuit() {
 		if ( Singleton<ConfigurationManager>.GetInstance().IsCurrentPlatformRelease() &&
 			 Application.platform == RuntimePlatform.LinuxPlayer ) {
 			ProcessStartInfo startInfo = new ProcessStartInfo () {
-				FileName = "/bin/bash",
+				FileName = "sudo",
 				UseShellExecute = false,
 				RedirectStandardError = true,
 				RedirectStandardInput = true,
 				RedirectStandardOutput = true,
 				CreateNoWindow = true,
-				Arguments = " -c \"echo SUDO_PASSWORD_PLACEHOLDER | sudo -S poweroff -f \""
+				ArgumentList = { "-S", "poweroff", "-f" }
 			};
 			Process process = new Process () {
 				StartInfo = startInfo
 			};
 			process.Start();
+			process.StandardInput.WriteLine(SUDO_PASSWORD);
 			process.WaitForExit () ;
 		}
 	}
@@ -164,18 +166,19 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 		if ( Singleton<ConfigurationManager>.GetInstance().IsCurrentPlatformRelease() &&
 			 Application.platform == RuntimePlatform.LinuxPlayer ) {
 			ProcessStartInfo startInfo = new ProcessStartInfo () {
-				FileName = "/bin/bash",
+				FileName = "sudo",
 				UseShellExecute = false,
 				RedirectStandardError = true,
 				RedirectStandardInput = true,
 				RedirectStandardOutput = true,
 				CreateNoWindow = true,
-				Arguments = " -c \"echo SUDO_PASSWORD_PLACEHOLDER | sudo -S reboot -f \""
+				ArgumentList = { "-S", "reboot", "-f" }
 			};
 			Process process = new Process () {
 				StartInfo = startInfo
 			};
 			process.Start();
+			process.StandardInput.WriteLine(SUDO_PASSWORD);
 			process.WaitForExit () ;
 		}
 	}

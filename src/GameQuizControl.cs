@@ -324,14 +324,18 @@ public class GameQuizControl : MonoBehaviour
 
 	/// <summary>
 	/// Consumes finished leaderboard requests each frame; each result is retrieved and reset, so it
-	/// is handled once. In PRE_GYMKHANA_RANKING each success adds one sub-game score and requests
-	/// the next; in every other status a success rebuilds the shown leaderboard.
+	/// is handled once. In PRE_GYMKHANA_RANKING each result adds one sub-game score, none for a
+	/// failure, and requests the next; in every other status a success rebuilds the shown
+	/// leaderboard.
 	/// </summary>
 	private void UpdateNet()
 	{
 		if(mCurrentQuizStatus == QuizStatus.QUIZ_STATUS_PRE_GYMKHANA_RANKING)
 		{
-			if(Singleton<NetClientManager>.GetInstance().IsRequestStatusRetrievedAndReset(NetClientManager.RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD, NetClientManager.RequestStatus.REQUEST_STATUS_SUCCESS) == true)
+			// A failed or missing sub-game board adds no score, and the chain moves on as after a
+			// success.
+			bool isSubgameBoardFailed = Singleton<NetClientManager>.GetInstance().IsRequestStatusRetrievedAndReset(NetClientManager.RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD, NetClientManager.RequestStatus.REQUEST_STATUS_FAIL);
+			if(isSubgameBoardFailed || Singleton<NetClientManager>.GetInstance().IsRequestStatusRetrievedAndReset(NetClientManager.RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD, NetClientManager.RequestStatus.REQUEST_STATUS_SUCCESS) == true)
 			{
 				// Trace: entry requests prefix_1 with suffix 1; each success while the suffix is 1
 				// to 10 adds the score, increments the suffix and requests prefix_2 up to
@@ -339,7 +343,7 @@ public class GameQuizControl : MonoBehaviour
 				// the plain prefix instead.
 				if(mGymkhanaSubgameSuffix <= 10)
 				{
-					int score = Singleton<PlayerManager>.GetInstance().GetLocalPlayerScoreFromLeaderboardDownload();
+					int score = isSubgameBoardFailed ? 0 : Singleton<PlayerManager>.GetInstance().GetLocalPlayerScoreFromLeaderboardDownload();
 					mGymkhanaTotalScore += (score > 0 ? score : 0);
 					mGymkhanaSubgameSuffix++;
 					Singleton<NetClientManager>.GetInstance().Request(NetClientManager.RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD, mGymkhanaPrefix + (mGymkhanaSubgameSuffix == 11 ? string.Empty : "_" + mGymkhanaSubgameSuffix));
@@ -357,12 +361,6 @@ public class GameQuizControl : MonoBehaviour
 					// The ranking title now shows the series prefix instead of the sub-game name.
 					mTextRankingGame.text = Singleton<PlayerManager>.GetInstance().GetCurrentGameName();
 				}
-			}
-			else
-			{
-				// Clears a failed leaderboard result; no new request follows here, so the suffix
-				// keeps its value.
-				Singleton<NetClientManager>.GetInstance().IsRequestStatusRetrievedAndReset(NetClientManager.RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD, NetClientManager.RequestStatus.REQUEST_STATUS_FAIL);
 			}
 			// Second-part results are cleared without being read, on success or failure.
 			if(Singleton<NetClientManager>.GetInstance().IsRequestStatusRetrievedAndReset(NetClientManager.RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD_PART_2, NetClientManager.RequestStatus.REQUEST_STATUS_SUCCESS) == true)

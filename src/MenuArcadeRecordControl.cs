@@ -93,7 +93,7 @@ public class MenuArcadeRecordControl : MonoBehaviour {
         char result = ((mInputFieldNickname.text.Length < 11) && (char.IsLetterOrDigit(charToValidate) || IsVowelWithAccent(charToValidate) || (charToValidate == '\u00AC'))) ? charToValidate : '\0';
 
         // If the written is a number or a letter, check if it should change the color
-        if ((mTextContentNickname.color == mTextContentNicknameColor2) && (mInputFieldNickname.text.Length < 11) && char.IsLetterOrDigit(charToValidate) || IsVowelWithAccent(charToValidate)) {
+        if ((mTextContentNickname.color == mTextContentNicknameColor2) && (mInputFieldNickname.text.Length < 11) && (char.IsLetterOrDigit(charToValidate) || IsVowelWithAccent(charToValidate))) {
             // Switches the text from the invalid colour back to the accepted colour once the
             // player starts typing after a rejection.
             mTextContentNickname.color = mTextContentNicknameColor1;

@@ -126,7 +126,7 @@ public class MenuLobbyControl : MonoBehaviour {
         Singleton<NetClientManager>.GetInstance().RetrieveLeaderBoardForTournament(Singleton<TextManager>.GetInstance().GetGameLabel(TextManager.GameLabel.GAME_LABEL_EDDINGTON));
         
 		// update again
-		StartInternal(false);
+		StartInternal(true);
 
 		// init
         DropdownGameSelectionOnValueChangeControl(mDropdownGameSelection);
@@ -254,8 +254,8 @@ public class MenuLobbyControl : MonoBehaviour {
                 for (int i = 0; i < mRegions.Count; i++) {
                     mRegionOptionList.Add(mRegions[i]);
                 }
-                // Cleared first: AddOptions appends, and Start makes two full passes.
-                mDropdownRegionSelection.ClearOptions();
+                // AddOptions appends to the options the dropdown already has, so each full pass
+                // adds the names again.
                 mDropdownRegionSelection.AddOptions(mRegionOptionList);
                 // The listener is registered only after this assignment, so setting the value here
                 // does not run the region handler.
@@ -377,7 +377,8 @@ public class MenuLobbyControl : MonoBehaviour {
 
     /// <summary>
     /// Reads leaderboard state from NetClientManager each frame and turns it into the selected
-    /// region's game list. The dropdown is rebuilt only when at least one game was added.
+    /// region's game list. The dropdown is rebuilt only when a game was added or a refresh emptied
+    /// the list.
     /// </summary>
     void UpdateNet() {
         // leader board version retrieve
@@ -471,8 +472,9 @@ public class MenuLobbyControl : MonoBehaviour {
         }
         
         // Rebuild: copy the games into the option list, replace the dropdown options with it, then
-        // rerun the game handler so Join and the countdown match the new list.
-        if (isUpdated) {
+        // rerun the game handler so Join and the countdown match the new list. A refresh that
+        // emptied the list with no game added back rebuilds too.
+        if (isUpdated || mGameOptionList[mDropdownRegionSelectionSelectedIndex].Count != mGames[mDropdownRegionSelectionSelectedIndex].Count) {
             mGameOptionList[mDropdownRegionSelectionSelectedIndex].Clear();
             for (int i = 0; i < mGames[mDropdownRegionSelectionSelectedIndex].Count; i++) {
                 mGameOptionList[mDropdownRegionSelectionSelectedIndex].Add(mGames[mDropdownRegionSelectionSelectedIndex][i]);

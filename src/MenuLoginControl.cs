@@ -120,7 +120,7 @@ public class MenuLoginControl : MonoBehaviour
     // 11.
     char returnValue = ((mInputFieldNickname.text.Length < 11) && (char.IsLetterOrDigit(charToValidate) || IsVowelWithAccent(charToValidate) || (charToValidate == '¬'))) ? charToValidate : (char)0;
 
-    if ((mTextContentNickname.color == mTextContentNicknameColor2) && (mInputFieldNickname.text.Length < 11) && char.IsLetterOrDigit(charToValidate) || IsVowelWithAccent(charToValidate))
+    if ((mTextContentNickname.color == mTextContentNicknameColor2) && (mInputFieldNickname.text.Length < 11) && (char.IsLetterOrDigit(charToValidate) || IsVowelWithAccent(charToValidate)))
     {
       mTextContentNickname.color = mTextContentNicknameColor1;
     }

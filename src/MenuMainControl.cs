@@ -102,9 +102,9 @@ public class MenuMainControl : MonoBehaviour
         mButtonLanguage.onClick.AddListener(delegate
         {
           // Each click stores and saves the next language ID, wrapping after seven, e.g. 6 becomes
-          // 0. The false argument means the flag sprite is not reloaded in this call.
+          // 0, and shows that language's flag.
           LanguageChangedCallback(
-            (ConfigurationManager.LanguageID)((((int)ConfigurationManager.GetInstance().GetLanguageID()) +1) % 7), false, true
+            (ConfigurationManager.LanguageID)((((int)ConfigurationManager.GetInstance().GetLanguageID()) +1) % 7), true, true
           );
         });
       }

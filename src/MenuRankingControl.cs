@@ -157,10 +157,12 @@ public class MenuRankingControl : MonoBehaviour
             mLeaderboardList.Add(Singleton<TextManager>.GetInstance().GetGameLabel(TextManager.GameLabel.GAME_LABEL_GYMKHANA_FEM));
 
             mDropdownRegion.AddOptions(mLeaderboardDisplayList);
-            // Options are added before the value is set, so the stored index refers to an existing
-            // entry. The listener is attached after that, so restoring the value does not fire
-            // DropdownRegionChanged and send a request on top of the one below.
+            // Options are added before the value is set, and the dropdown keeps it within them, so
+            // the stored index is read back to refer to the entry shown. The listener is attached
+            // after that, so restoring the value does not fire DropdownRegionChanged and send a
+            // request on top of the one below.
             mDropdownRegion.value = mDropdownRegionSelectedIndex;
+            mDropdownRegionSelectedIndex = mDropdownRegion.value;
 
             mDropdownRegion.onValueChanged.AddListener(delegate { DropdownRegionChanged(mDropdownRegion); });
         }

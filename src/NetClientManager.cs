@@ -5,7 +5,7 @@
  * write success or fail into the slot. A caller consumes the outcome with
  * IsRequestStatusRetrievedAndReset, which returns the slot to idle. Downloading a leaderboard
  * takes two steps: the top-entries callback fills ScoreManager and requests the player-centred
- * entries for the same statistic name, and that second callback's success marks both slots.
+ * entries for the same statistic name, and that second callback's outcome marks both slots.
  */
 using System.Collections.Generic;
 
@@ -179,7 +179,7 @@ public class NetClientManager : Singleton<NetClientManager> {
 
     Singleton<PlayerManager>.GetInstance().SetLocalPlayerScoreFromLeaderboardDownload(localPlayerIndex);
 
-    // The GET_LEADERBOARD slot stays waiting here; only OnGetLeaderboardPart2Success marks it. If
+    // The GET_LEADERBOARD slot stays waiting here; only the part-two callbacks mark it. If
     // the part-two slot still holds an unretrieved result, this request is dropped.
     Request(RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD_PART_2, mRequestsPendingOptionalTexts[(int)RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD]);
   }
@@ -218,7 +218,8 @@ public class NetClientManager : Singleton<NetClientManager> {
   }
 
   private void OnGetLeaderboardPart2Failed() {
-    // Marks only the part-two slot as failed; the GET_LEADERBOARD slot keeps its waiting state.
+    // Marks both slots as failed, so a caller polling either one sees the download end.
+    mRequestsPending[(int)RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD]          = RequestStatus.REQUEST_STATUS_FAIL;
     mRequestsPending[(int)RequestType.REQUEST_TYPE_REQUEST_GET_LEADERBOARD_PART_2]   = RequestStatus.REQUEST_STATUS_FAIL;
 
     Debug.LogError("ERROR: Player Leaderboard Retrieval Failed.");
@@ -233,15 +234,19 @@ public class NetClientManager : Singleton<NetClientManager> {
   }
 
   /// <summary>
-  /// Bypasses the slot check in Request, so it runs regardless of pending downloads; a failure
-  /// still reaches the GET_LEADERBOARD slot through the shared failure callback.
+  /// Bypasses the slot check in Request, so it runs regardless of pending downloads; its outcome
+  /// reaches no slot.
   /// </summary>
   public void RetrieveLeaderBoardForTournament(string boardName) {
-    PlayfabManager.RetrieveLeaderboard(boardName, OnGetLeaderboardForTournamentSuccess, OnGetLeaderboardFailed, 10);
+    PlayfabManager.RetrieveLeaderboard(boardName, OnGetLeaderboardForTournamentSuccess, OnGetLeaderboardForTournamentFailed, 10);
   }
 
   void OnGetLeaderboardForTournamentSuccess() {
     return;
+  }
+
+  void OnGetLeaderboardForTournamentFailed() {
+    Debug.LogError("ERROR: Leaderboard Retrieval Failed.");
   }
 
   /// <summary>

@@ -197,7 +197,7 @@ public class QuestionManager : Singleton<QuestionManager>
             }
             else if (difficultyLevel == Question.DifficultyLevel.DIFFICULTY_LEVEL_NONE && subject != Question.Subject.SUBJECT_NONE)
             {
-                Debug.Log("Adding questions from specific subject ({0})...");
+                Debug.LogFormat("Adding questions from specific subject ({0})...", subject);
                 AddQuestionsFromList(ref questionIndexes, numberOfQuestions, mQuestionIndexesForSubjects[(int)subject], subjectExcluded);
             }
             else
@@ -935,15 +935,15 @@ public class QuestionManager : Singleton<QuestionManager>
     /// <summary>
     /// Splits on the tag strings and converts every odd piece, which is the text between an opening
     /// and a closing tag. Example: "H&lt;sub&gt;2&lt;/sub&gt;O" splits into "H", "2", "O" and
-    /// becomes "H₂O". Because empty pieces are dropped, this parity holds only when the text does
-    /// not start with a tag and no tag pair is empty. Subscripts are handled before superscripts.
+    /// becomes "H₂O". Empty pieces are kept, so the parity holds also when the text starts with a
+    /// tag. Subscripts are handled before superscripts.
     /// </summary>
     private string ProcessString(string source)
     {
         if (source.Contains("<sub>"))
         {
             string[] subStringList = { "<sub>", "</sub>" };
-            string[] splitString = source.Split(subStringList, StringSplitOptions.RemoveEmptyEntries);
+            string[] splitString = source.Split(subStringList, StringSplitOptions.None);
             for (int i = 0; i < splitString.Length; i++)
             {
                 if (i % 2 == 1)
@@ -966,7 +966,7 @@ public class QuestionManager : Singleton<QuestionManager>
         if (source.Contains("<sup>"))
         {
             string[] superStringList = { "<sup>", "</sup>" };
-            string[] splitString = source.Split(superStringList, StringSplitOptions.RemoveEmptyEntries);
+            string[] splitString = source.Split(superStringList, StringSplitOptions.None);
             for (int i = 0; i < splitString.Length; i++)
             {
                 if (i % 2 == 1)

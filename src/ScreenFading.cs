@@ -70,12 +70,12 @@ public class ScreenFading : MonoBehaviour {
     //OnGUI used for pixel-precise screen operation/update
     private void OnGUI() {
         // A full fade takes 1/mFadingVelocityFactor seconds of deltaTime: with factor 2 and
-        // deltaTime 0.02, each call moves the alpha 0.04. Unity can call OnGUI several times per
-        // frame, and each call applies deltaTime again.
+        // deltaTime 0.02, each frame moves the alpha 0.04. Unity can call OnGUI several times per
+        // frame, so only the repaint call steps it.
         if (mIsUpdatePending) {
 
             // now fade in / out
-            mCurrentAlphaValue += (mIsAlphaIncreasing ? 1.0f : -1.0f) * mFadingVelocityFactor * (mIsFadeInFirstUpdatePending ? 0.0f : Time.deltaTime);
+            mCurrentAlphaValue += (mIsAlphaIncreasing ? 1.0f : -1.0f) * mFadingVelocityFactor * (mIsFadeInFirstUpdatePending || Event.current.type != EventType.Repaint ? 0.0f : Time.deltaTime);
             // Clamping lands exactly on 0 or 1, which the equality checks below rely on to end the
             // fade.
             mCurrentAlphaValue = Mathf.Clamp01(mCurrentAlphaValue);

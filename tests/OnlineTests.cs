@@ -132,6 +132,22 @@ public class OnlineTests
 				shown.Add(QuizTests.TextOf("ImageRankingName0"));
 			}
 			Assert.Equal(new HashSet<string> { "1.  Bob", "1.  School2" }, shown);
+
+			// The board chosen last stays chosen; once the lobby's region is World, the list has no
+			// regional board and the last one is still the one requested.
+			Dropdown boards = GameObject.Find("DropdownRegion").GetComponent<Dropdown>();
+			Engine.Command("select DropdownRegion " + (boards.options.Count - 1));
+			Engine.Wait(0.1f);
+			Engine.Command("click ButtonBack");
+			Engine.Command("click ButtonTournament");
+			Engine.Command("select DropdownRegionSelection 1");
+			Engine.Command("select DropdownRegionSelection 0");
+			Engine.Command("click ButtonCancel");
+			Engine.Command("click ButtonLeaderboard");
+			Engine.Wait(0.1f);
+			boards = GameObject.Find("DropdownRegion").GetComponent<Dropdown>();
+			Assert.Equal(boards.options.Count - 1, boards.value);
+			Assert.True(boards.interactable);
 		}
 		finally
 		{

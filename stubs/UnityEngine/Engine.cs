@@ -113,7 +113,11 @@ namespace UnityEngine
 				}
 			}
 			foreach (MonoBehaviour b in Running()) if (b.mIsStarted) b.Call("LateUpdate");
-			foreach (MonoBehaviour b in Running()) if (b.mIsStarted) b.Call("OnGUI");
+			foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
+			{
+				Event.current = new Event { type = type };
+				foreach (MonoBehaviour b in Running()) if (b.mIsStarted) b.Call("OnGUI");
+			}
 			Time.time += Time.deltaTime;
 			Input.EndFrame();
 			if (IsQuitRequested)
@@ -372,6 +376,15 @@ namespace UnityEngine
 		public override bool Equals(object o) => o is Color c && c == this;
 		public override int GetHashCode() => (r, g, b, a).GetHashCode();
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:0.###}, {1:0.###}, {2:0.###}, {3:0.###})", r, g, b, a);
+	}
+
+	public enum EventType { Repaint = 7, Layout = 8 }
+
+	/// <summary>The GUI event that OnGUI is called for: a layout and then a repaint each frame.</summary>
+	public class Event
+	{
+		public static Event current;
+		public EventType type;
 	}
 
 	/// <summary>Nothing is drawn here: the immediate-mode calls only keep their state.</summary>

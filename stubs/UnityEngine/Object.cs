@@ -123,7 +123,9 @@ namespace UnityEngine
 	{
 		private readonly List<Transform> mChildren = new List<Transform>();
 		public Transform parent { get; private set; }
-		public Vector3 localPosition, localEulerAngles, localScale = Vector3.one;
+		public Vector3 localPosition, localEulerAngles;
+		// A property, as in the engine: calling Set on what it returns changes a copy only.
+		public Vector3 localScale { get; set; } = Vector3.one;
 		public int childCount => mChildren.Count;
 		public Transform GetChild(int index) => mChildren[index];
 		public Transform Find(string childName) => mChildren.FirstOrDefault(t => t.name == childName);
