@@ -330,7 +330,9 @@ public class GameQuizControl : MonoBehaviour
 	/// </summary>
 	private void UpdateNet()
 	{
-		if(mCurrentQuizStatus == QuizStatus.QUIZ_STATUS_PRE_GYMKHANA_RANKING)
+		// The first sub-game board is requested halfway through the transition, so its answer can
+		// come while the panel is still fading in.
+		if(mCurrentQuizStatus == QuizStatus.QUIZ_STATUS_PRE_GYMKHANA_RANKING || mTargetQuizStatus == QuizStatus.QUIZ_STATUS_PRE_GYMKHANA_RANKING)
 		{
 			// A failed or missing sub-game board adds no score, and the chain moves on as after a
 			// success.
