@@ -480,9 +480,9 @@ public class GameQuizControl : MonoBehaviour
 				// hidden and non-interactive until its fade-in completes.
 				mCanvasGroups.Add(objectPanel.GetComponent<CanvasGroup>());
 				mCanvasInactiveOpacity.Add(0.0f);
-				mCanvasGroups[0].blocksRaycasts = false;
-				mCanvasGroups[0].interactable = false;
-				mCanvasGroups[0].alpha = 0.0f;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_LAUNCH].blocksRaycasts = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_LAUNCH].interactable = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_LAUNCH].alpha = 0.0f;
 			}
 		}
 		{
@@ -577,9 +577,9 @@ public class GameQuizControl : MonoBehaviour
 				// Index 1, matching QUIZ_STATUS_TURN.
 				mCanvasGroups.Add(objectPanel.GetComponent<CanvasGroup>());
 				mCanvasInactiveOpacity.Add(0.0f);
-				mCanvasGroups[1].blocksRaycasts = false;
-				mCanvasGroups[1].interactable = false;
-				mCanvasGroups[1].alpha = 0.0f;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_TURN].blocksRaycasts = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_TURN].interactable = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_TURN].alpha = 0.0f;
 			}
 		}
 		{
@@ -634,9 +634,9 @@ public class GameQuizControl : MonoBehaviour
 			{
 				mCanvasGroups.Add(objectPanel.GetComponent<CanvasGroup>());
 				mCanvasInactiveOpacity.Add(0.0f);
-				mCanvasGroups[2].blocksRaycasts = false;
-				mCanvasGroups[2].interactable = false;
-				mCanvasGroups[2].alpha = 0.0f;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_QUESTION].blocksRaycasts = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_QUESTION].interactable = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_QUESTION].alpha = 0.0f;
 			}
 		}
 		{
@@ -1005,9 +1005,9 @@ public class GameQuizControl : MonoBehaviour
 			{
 				mCanvasGroups.Add(objectPanel.GetComponent<CanvasGroup>());
 				mCanvasInactiveOpacity.Add(0.0f);
-				mCanvasGroups[3].blocksRaycasts = false;
-				mCanvasGroups[3].interactable = false;
-				mCanvasGroups[3].alpha = 0.0f;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_RESPONSE].blocksRaycasts = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_RESPONSE].interactable = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_RESPONSE].alpha = 0.0f;
 			}
 		}
 		{
@@ -1139,9 +1139,9 @@ public class GameQuizControl : MonoBehaviour
 			{
 				mCanvasGroups.Add(objectPanel.GetComponent<CanvasGroup>());
 				mCanvasInactiveOpacity.Add(0.0f);
-				mCanvasGroups[4].blocksRaycasts = false;
-				mCanvasGroups[4].interactable = false;
-				mCanvasGroups[4].alpha = 0.0f;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_DETAILS].blocksRaycasts = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_DETAILS].interactable = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_DETAILS].alpha = 0.0f;
 			}
 		}
 		{
@@ -1267,9 +1267,9 @@ public class GameQuizControl : MonoBehaviour
 			{
 				mCanvasGroups.Add(objectPanel.GetComponent<CanvasGroup>());
 				mCanvasInactiveOpacity.Add(0.0f);
-				mCanvasGroups[5].blocksRaycasts = false;
-				mCanvasGroups[5].interactable = false;
-				mCanvasGroups[5].alpha = 0.0f;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_REVIEW].blocksRaycasts = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_REVIEW].interactable = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_REVIEW].alpha = 0.0f;
 			}
 		}
 		{
@@ -1418,9 +1418,9 @@ public class GameQuizControl : MonoBehaviour
 			{
 				mCanvasGroups.Add(objectPanel.GetComponent<CanvasGroup>());
 				mCanvasInactiveOpacity.Add(0.0f);
-				mCanvasGroups[6].blocksRaycasts = false;
-				mCanvasGroups[6].interactable = false;
-				mCanvasGroups[6].alpha = 0.0f;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_RANKING].blocksRaycasts = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_RANKING].interactable = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_RANKING].alpha = 0.0f;
 			}
 		}
 		{
@@ -1495,9 +1495,9 @@ public class GameQuizControl : MonoBehaviour
 			{
 				mCanvasGroups.Add(objectPanel.GetComponent<CanvasGroup>());
 				mCanvasInactiveOpacity.Add(0.0f);
-				mCanvasGroups[7].blocksRaycasts = false;
-				mCanvasGroups[7].interactable = false;
-				mCanvasGroups[7].alpha = 0.0f;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_WINNER].blocksRaycasts = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_WINNER].interactable = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_WINNER].alpha = 0.0f;
 			}
 		}
 		{
@@ -1557,9 +1557,9 @@ public class GameQuizControl : MonoBehaviour
 			{
 				mCanvasGroups.Add(objectPanel.GetComponent<CanvasGroup>());
 				mCanvasInactiveOpacity.Add(0.0f);
-				mCanvasGroups[8].blocksRaycasts = false;
-				mCanvasGroups[8].interactable = false;
-				mCanvasGroups[8].alpha = 0.0f;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_EXIT].blocksRaycasts = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_EXIT].interactable = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_EXIT].alpha = 0.0f;
 			}
 		}
 		{
@@ -1646,9 +1646,9 @@ public class GameQuizControl : MonoBehaviour
 				// Index 9, matching QUIZ_STATUS_PRE_GYMKHANA_RANKING.
 				mCanvasGroups.Add(objectPanel.GetComponent<CanvasGroup>());
 				mCanvasInactiveOpacity.Add(0.0f);
-				mCanvasGroups[9].blocksRaycasts = false;
-				mCanvasGroups[9].interactable = false;
-				mCanvasGroups[9].alpha = 0.0f;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_PRE_GYMKHANA_RANKING].blocksRaycasts = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_PRE_GYMKHANA_RANKING].interactable = false;
+				mCanvasGroups[(int)QuizStatus.QUIZ_STATUS_PRE_GYMKHANA_RANKING].alpha = 0.0f;
 			}
 		}
 		{
@@ -2337,9 +2337,9 @@ public class GameQuizControl : MonoBehaviour
 			{
 				// In arcade mode a winner with index 0 or 1 takes control on the matching
 				// joystick; otherwise the first joystick does.
-				if(ConfigurationManager.IS_ARCADE_MODE_ENABLED && Singleton<PlayerManager>.GetInstance().GetHighestScorePlayerIndex() < 2)
+				if(ConfigurationManager.IS_ARCADE_MODE_ENABLED && Singleton<PlayerManager>.GetInstance().GetHighestScorePlayerIndex() < (int)GamepadManager.PlayerID.PLAYER_ID_2)
 				{
-					SingletonMonoBehaviour<NavigationManager>.GetInstance().SetSecondJoystickInCharge(Singleton<PlayerManager>.GetInstance().GetHighestScorePlayerIndex() == 1);
+					SingletonMonoBehaviour<NavigationManager>.GetInstance().SetSecondJoystickInCharge(Singleton<PlayerManager>.GetInstance().GetHighestScorePlayerIndex() == (int)GamepadManager.PlayerID.PLAYER_ID_1);
 				}
 				else
 				{

@@ -190,8 +190,8 @@ public class MenuArcadeRecordControl : MonoBehaviour {
         if (mIsFirstUpdate) {
             mIsFirstUpdate = false;
             // Only in arcade, modify the "Joystick in Charge" functionality
-            if (ConfigurationManager.IS_ARCADE_MODE_ENABLED && (Singleton<PlayerManager>.GetInstance().GetHighestScorePlayerIndex() < 2)) {
-                SingletonMonoBehaviour<NavigationManager>.GetInstance().SetSecondJoystickInCharge(Singleton<PlayerManager>.GetInstance().GetHighestScorePlayerIndex() == 1);
+            if (ConfigurationManager.IS_ARCADE_MODE_ENABLED && (Singleton<PlayerManager>.GetInstance().GetHighestScorePlayerIndex() < (int)GamepadManager.PlayerID.PLAYER_ID_2)) {
+                SingletonMonoBehaviour<NavigationManager>.GetInstance().SetSecondJoystickInCharge(Singleton<PlayerManager>.GetInstance().GetHighestScorePlayerIndex() == (int)GamepadManager.PlayerID.PLAYER_ID_1);
             }
         }
     }

@@ -88,14 +88,14 @@ public class MenuLobbyControl : MonoBehaviour {
         // 0, that gives eight lists to match the eight region names, so any valid region index is
         // also valid here.
         mGames = new List<List<string>>(8);
-        for (ScoreManager.RegionType region = ScoreManager.RegionType.REGION_TYPE_WORLD; (int)region < 8; region++) {
+        for (ScoreManager.RegionType region = ScoreManager.RegionType.REGION_TYPE_WORLD; region < ScoreManager.RegionType.REGION_TYPES; region++) {
             mGames.Add(new List<string>());
         }
         
         // Built in the same way as mGames, so both outer lists have the same length and share a
         // region index.
         mGameOptionList = new List<List<string>>(8);
-        for (ScoreManager.RegionType region = ScoreManager.RegionType.REGION_TYPE_WORLD; (int)region < 8; region++) {
+        for (ScoreManager.RegionType region = ScoreManager.RegionType.REGION_TYPE_WORLD; region < ScoreManager.RegionType.REGION_TYPES; region++) {
             mGameOptionList.Add(new List<string>());
         }
 

@@ -104,7 +104,7 @@ public class MenuMainControl : MonoBehaviour
           // Each click stores and saves the next language ID, wrapping after seven, e.g. 6 becomes
           // 0, and shows that language's flag.
           LanguageChangedCallback(
-            (ConfigurationManager.LanguageID)((((int)ConfigurationManager.GetInstance().GetLanguageID()) +1) % 7), true, true
+            (ConfigurationManager.LanguageID)((((int)ConfigurationManager.GetInstance().GetLanguageID()) +1) % (int)ConfigurationManager.LanguageID.LANGUAGE_IDS), true, true
           );
         });
       }

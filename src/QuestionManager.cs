@@ -601,7 +601,7 @@ public class QuestionManager : Singleton<QuestionManager>
     }
 
     //Writes the questions into the project's Resources folder
-    private void WriteQuestionsXMLFromArrayForEditor(List<Question> _Questions, string language)
+    private void WriteQuestionsXMLFromArrayForEditor(List<Question> questions, string language)
     {
         string path = "";
         switch (language)
@@ -649,7 +649,7 @@ public class QuestionManager : Singleton<QuestionManager>
 
             try
             {
-                foreach (Question question in _Questions)
+                foreach (Question question in questions)
                 {
                     writer.WriteStartElement("Question");
                     // ID is the position in this file. The loaders ignore it and keep CommonID as
@@ -703,7 +703,7 @@ public class QuestionManager : Singleton<QuestionManager>
     /// Same output as the editor writer, but into an XML folder under
     /// Application.persistentDataPath. It has no try block, so any write error reaches the caller.
     /// </summary>
-    private void WriteQuestionsXMLFromArray(List<Question> _Questions, string language)
+    private void WriteQuestionsXMLFromArray(List<Question> questions, string language)
     {
         string path = "";
         switch (language)
@@ -753,7 +753,7 @@ public class QuestionManager : Singleton<QuestionManager>
             writer.WriteStartElement("Questions");
 
 
-            foreach (Question question in _Questions)
+            foreach (Question question in questions)
             {
 
                 writer.WriteStartElement("Question");

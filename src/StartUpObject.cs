@@ -24,7 +24,7 @@ public class StartUpObject : MonoBehaviour {
 
 		// Match height (1) when height/width is under 1.8, else width (0): 1080/1920 ≈ 0.56 gives
 		// 1, and 2400/1080 ≈ 2.22 gives 0.
-		float matchValue = ((float)Screen.height / (float)Screen.width < 1.8f) ? ((float)1.0f) : ((float)0.0f);
+		float matchValue = ((float)Screen.height / (float)Screen.width < 1.8f) ? 1.0f : 0.0f;
 
 		UnityEngine.UI.CanvasScaler[] canvasScalerArray = GameObject.FindObjectsOfType<UnityEngine.UI.CanvasScaler>();
 		foreach (UnityEngine.UI.CanvasScaler canvasScaler in canvasScalerArray) {

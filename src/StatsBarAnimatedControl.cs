@@ -45,13 +45,13 @@ public class StatsBarAnimatedControl : MonoBehaviour
             mSecondsPassed = Mathf.Clamp(mSecondsPassed, 0.0f, mCycleSeconds);
  
             //the animation formula * calculate the % after applying the formula and clamp it
-            float mValue = mSecondsPassed / mCycleSeconds;
-            mValue = Mathf.Clamp01(mValue);
+            float value = mSecondsPassed / mCycleSeconds;
+            value = Mathf.Clamp01(value);
             // Cubic ease-out: with 3 seconds and 1.5 passed, t = 0.5 and the bar shows 1 - 0.5^3 =
             // 0.875 of the maximum. The last step snaps exactly to the maximum.
-            float mValueMapped = (mSecondsPassed >= mCycleSeconds ? mMaximumValue : mMaximumValue * (1.0f - Mathf.Pow((1.0f - mValue), 3.0f)));
-            mValueMapped = Mathf.Clamp01(mValueMapped);
-            mSlider.value = mValueMapped;
+            float valueMapped = (mSecondsPassed >= mCycleSeconds ? mMaximumValue : mMaximumValue * (1.0f - Mathf.Pow((1.0f - value), 3.0f)));
+            valueMapped = Mathf.Clamp01(valueMapped);
+            mSlider.value = valueMapped;
 
 
             //the value in the middle of the Bar (to replace the % default) with 2 decimals by default
@@ -61,15 +61,15 @@ public class StatsBarAnimatedControl : MonoBehaviour
                 Text textSlider = mSlider.transform.GetChild(1).GetComponent<Text>();
                 // Multiplying and dividing by 10^decimals leaves the value unchanged; the "F"
                 // format does the rounding, so 0.875 * 100 prints 87.50%.
-                float mNewValue = mValueMapped * mValueMultiplier * Mathf.Pow(10.0f, mValueDecimals) / Mathf.Pow(10.0f, mValueDecimals);
-                textSlider.text = mNewValue.ToString("F" + mValueDecimals.ToString()) + mValueSuffix;
+                float newValue = valueMapped * mValueMultiplier * Mathf.Pow(10.0f, mValueDecimals) / Mathf.Pow(10.0f, mValueDecimals);
+                textSlider.text = newValue.ToString("F" + mValueDecimals.ToString()) + mValueSuffix;
             }
             else
             {
                 //we don't want any decimals
                 Text textSlider = mSlider.transform.GetChild(1).GetComponent<Text>();
-                float mNewValue = mValueMapped * mValueMultiplier;
-                textSlider.text = mNewValue.ToString("F" + 0.ToString()) + mValueSuffix;
+                float newValue = valueMapped * mValueMultiplier;
+                textSlider.text = newValue.ToString("F0") + mValueSuffix;
             }
         }
     }
