@@ -148,7 +148,7 @@ public class ImageTimerControl : MonoBehaviour
                 // holds the values for the present moment of the countdown.
                 Singleton<ScoreManager>.GetInstance().SetCurrentNumberOfChoices(currentNumberOfChoices);
                 
-                Singleton<ScoreManager>.GetInstance().SetCurrentScorePrize((int)currentScorePrize);
+                Singleton<ScoreManager>.GetInstance().SetCurrentScorePrize(currentScorePrize);
 
                 newLabel = currentScorePrize.ToString();
                 

@@ -52,16 +52,16 @@ public class ScreenFading : MonoBehaviour {
             GUIRoot.GetComponent<CanvasGroup>().alpha = (1.0f - mCurrentAlphaValue);
         }
 
-        GameObject[] mObject3DS = GameObject.FindGameObjectsWithTag("Object3D");
-        foreach (GameObject mObject3D in mObject3DS)
+        GameObject[] objects3D = GameObject.FindGameObjectsWithTag("Object3D");
+        foreach (GameObject object3D in objects3D)
         {
             // Only materials with a _Color property are faded. Each tagged object must have a
             // Renderer, and reading Renderer.material gives the object its own material instance.
-            if (mObject3D.GetComponent<Renderer>().material.HasProperty("_Color"))
+            if (object3D.GetComponent<Renderer>().material.HasProperty("_Color"))
             {
-                Color mNewColor = mObject3D.GetComponent<Renderer>().material.color;
-                mNewColor.a = (1.0f - mCurrentAlphaValue);
-                mObject3D.GetComponent<Renderer>().material.color = mNewColor;
+                Color newColor = object3D.GetComponent<Renderer>().material.color;
+                newColor.a = (1.0f - mCurrentAlphaValue);
+                object3D.GetComponent<Renderer>().material.color = newColor;
             }
         }
 
@@ -97,14 +97,14 @@ public class ScreenFading : MonoBehaviour {
             }
 
 
-            GameObject[] mObject3DS = GameObject.FindGameObjectsWithTag("Object3D");
-            foreach (GameObject mObject3D in mObject3DS)
+            GameObject[] objects3D = GameObject.FindGameObjectsWithTag("Object3D");
+            foreach (GameObject object3D in objects3D)
             {
-                if (mObject3D.GetComponent<Renderer>().material.HasProperty("_Color"))
+                if (object3D.GetComponent<Renderer>().material.HasProperty("_Color"))
                 {
-                    Color mNewColor = mObject3D.GetComponent<Renderer>().material.color;
-                    mNewColor.a = (1.0f - mCurrentAlphaValue);
-                    mObject3D.GetComponent<Renderer>().material.color = mNewColor;
+                    Color newColor = object3D.GetComponent<Renderer>().material.color;
+                    newColor.a = (1.0f - mCurrentAlphaValue);
+                    object3D.GetComponent<Renderer>().material.color = newColor;
                 }
             }
 
@@ -167,10 +167,10 @@ public class ScreenFading : MonoBehaviour {
     }
 
     private void LockUnlockInterface(bool isLocked) {
-        GameObject[] mButtonNormals = GameObject.FindGameObjectsWithTag("ButtonNormal");
-        foreach (GameObject mButtonNormal in mButtonNormals) {
+        GameObject[] buttonNormals = GameObject.FindGameObjectsWithTag("ButtonNormal");
+        foreach (GameObject buttonNormal in buttonNormals) {
             // Every tagged object must carry a Button.
-            mButtonNormal.GetComponent<Button>().interactable = !isLocked;
+            buttonNormal.GetComponent<Button>().interactable = !isLocked;
         }
     }
 }
