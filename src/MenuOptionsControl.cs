@@ -115,10 +115,10 @@ public class MenuOptionsControl : MonoBehaviour
 				mDropdownLanguage = dropDownLanguageObject.GetComponent<Dropdown>();
 			}
 			List<string> dropdownLanguageOptions = new List<string>();
-			// Text IDs 2 to 7 are read as six consecutive entries, and the German entry is
-			// appended as the seventh.
+			// The six language texts from English to Galician are read in enum order, and the
+			// German entry is appended as the seventh.
 			for (int i = 0; i < 6; ++i) {
-				dropdownLanguageOptions.Add(Singleton<TextManager>.GetInstance().GetText((TextManager.TextID)(2 + i)));
+				dropdownLanguageOptions.Add(Singleton<TextManager>.GetInstance().GetText(TextManager.TextID.TEXT_ID_LANGUAGE_EN + i));
 			}
 			dropdownLanguageOptions.Add(Singleton<TextManager>.GetInstance().GetText(TextManager.TextID.TEXT_ID_LANGUAGE_DE));
 			// A language switch only replaces the text of the existing options, matched by index
