@@ -84,17 +84,17 @@ public class MenuLobbyControl : MonoBehaviour {
         mRegionOptionList = new List<string>();
         mRegionOptionList.Clear();
 
-        // The loop adds one list per step until the enum's integer value reaches 8. With WORLD at
+        // The loop adds one list per step until the region reaches REGION_TYPES, 8. With WORLD at
         // 0, that gives eight lists to match the eight region names, so any valid region index is
         // also valid here.
-        mGames = new List<List<string>>(8);
+        mGames = new List<List<string>>((int)ScoreManager.RegionType.REGION_TYPES);
         for (ScoreManager.RegionType region = ScoreManager.RegionType.REGION_TYPE_WORLD; region < ScoreManager.RegionType.REGION_TYPES; region++) {
             mGames.Add(new List<string>());
         }
         
         // Built in the same way as mGames, so both outer lists have the same length and share a
         // region index.
-        mGameOptionList = new List<List<string>>(8);
+        mGameOptionList = new List<List<string>>((int)ScoreManager.RegionType.REGION_TYPES);
         for (ScoreManager.RegionType region = ScoreManager.RegionType.REGION_TYPE_WORLD; region < ScoreManager.RegionType.REGION_TYPES; region++) {
             mGameOptionList.Add(new List<string>());
         }
